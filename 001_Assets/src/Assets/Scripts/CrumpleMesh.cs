@@ -1,0 +1,42 @@
+using UnityEngine;
+[System.Serializable]
+public class CrumpleMesh : MonoBehaviour
+{
+
+    public float scale = 1;
+    public float speed = 1;
+    public bool recalculateNormals;
+    private Vector3[] baseVertices;
+    Perlin noise;
+
+    public virtual void Start()
+    {
+        noise = new Perlin();
+    }
+
+    public virtual void Update()
+    {
+        Mesh mesh = ((MeshFilter)(GetComponent(typeof(MeshFilter)))).mesh;
+        if (baseVertices == null)
+            baseVertices = mesh.vertices;
+
+        Vector3[] vertices = new Vector3[baseVertices.Length];
+        float time = Time.time * speed + 0.1365143f;
+        float deltaTime = Time.time * speed + 1.21688f;
+        float invTime = Time.time * speed + 2.5564f;
+        for (var i = 0; i < vertices.Length; i++)
+        {
+            Vector3 vertex = baseVertices[i];
+            vertex.x += noise.Noise(time + vertex.x, time + vertex.y, time + vertex.z) * scale;
+            vertex.y += noise.Noise(deltaTime + vertex.x, deltaTime + vertex.y, deltaTime + vertex.z) * scale;
+            vertex.z += noise.Noise(invTime + vertex.x, invTime + vertex.y, invTime + vertex.z) * scale;
+
+            vertices[i] = vertex;
+        }
+        mesh.vertices = vertices;
+        if (recalculateNormals) mesh.RecalculateNormals();
+        mesh.RecalculateBounds();
+    }
+
+    public virtual void Main() { }
+}
