@@ -231,7 +231,7 @@ public class levelCamera : DefaultGUI
 	}
 	
 	
-	public override void setLevelItems1()
+	public virtual void setLevelItems1()
 	{
 		
 		UnityScript.Lang.Array ea = null;
@@ -373,7 +373,7 @@ public class levelCamera : DefaultGUI
 		levelScript.history[levelScript.LEVEL] = eh;
 	}
 	
-	public override void setLevelItems2()
+	public virtual void setLevelItems2()
 	{
 		
 		UnityScript.Lang.Array ea = null;

@@ -8,9 +8,9 @@ public class Globals : DefaultGUI {
   private GameObject sun;
   public int finishTime = -1;
   private SunRules sunScript;
-  public int planetFreq = 4;
-  public int cometFreq = 30;
-  public int holeFreq = 60;
+  public float planetFreq = 4;
+  public float cometFreq = 30;
+  public float holeFreq = 60;
   public int startTime;
   private int endTime = -1;
 
@@ -127,6 +127,7 @@ public class Globals : DefaultGUI {
     GameObject cpgn = GameObject.Find("campaign");
     if(cpgn) campaign = cpgn.GetComponent("Campaign") as Campaign;
     DontDestroyOnLoad(cpgn);
+    DontDestroyOnLoad(gameObject);
 
     GameObject music = GameObject.Find("music");
     if(music) Destroy(music);
@@ -246,7 +247,7 @@ public class Globals : DefaultGUI {
 
   }
 
-  public override void setNextScorer() {
+  public virtual void setNextScorer() {
     int nextMax = -1;
     int min = 999999999;
     if(googleScores==null) return;
@@ -285,6 +286,8 @@ public class Globals : DefaultGUI {
   }
 
   public override void CustomUpdate() {
+
+    moveSun();
 
     displayTime = int.Parse(lastSecond/timeMultiplierLevels + "") + startTime;
 
@@ -370,8 +373,23 @@ public class Globals : DefaultGUI {
     }
   }
 
+  // Mueve el sol segun el modo de control (touch, joystick, accelerometer)
+  private Vector3 touchStart;
+  private void moveSun() {
+    Vector3 finger = new Vector3((Input.mousePosition.x / Screen.width * 2 - 1) * 2100, (Input.mousePosition.y / Screen.height * 2 - 1) * 1500, 0);
+    if(Input.GetMouseButtonDown(0)) touchStart = finger;
+
+    Vector3 move = Vector3.zero;
+    if(mode == "accelerometer") move = new Vector3(Input.acceleration.x, Input.acceleration.y, 0);
+    else if(mode == "touch" && Input.GetMouseButton(0)) move = (finger - sun.transform.position) / 300;
+    else if(mode == "joystick" && Input.GetMouseButton(0)) move = (finger - touchStart) / 300;
+    if(move.magnitude > 1) move = move.normalized;
+
+    sun.transform.position += move * (sunScript.hasIceSpeed ? 600 : 1800) * Time.deltaTime;
+  }
+
   // Creacion de planetas de la campaÃ±a
-  public override void createPlanet () {
+  public virtual void createPlanet () {
     float posX= 0, posY=0;
 
     int side;
@@ -406,7 +424,7 @@ public class Globals : DefaultGUI {
   }
 
   // Creacion de cometas de la campaÃ±a
-  public override void createComet () {
+  public virtual void createComet () {
     float posX= 0, posY=0, targetX=0, targetY=0;
 
     int side;
@@ -434,7 +452,7 @@ public class Globals : DefaultGUI {
   }
 
   // Creacion de agujeros de la campaÃ±a
-  public override void createHole () {
+  public virtual void createHole () {
     float posX= 0, posY=0;
     posX= Random.Range(-1800,1800);
     posY = Random.Range(-900,900);
@@ -444,7 +462,7 @@ public class Globals : DefaultGUI {
     planet.transform.position = new Vector3(posX, posY, 0);
   }
 
-  public override void setLevelFeatures() {
+  public virtual void setLevelFeatures() {
     startTime = levelScript.startTime;
     endTime = levelScript.endTime;
 
@@ -456,7 +474,7 @@ public class Globals : DefaultGUI {
 
   }
 
-  public override void checkItemsCreation() {
+  public virtual void checkItemsCreation() {
     JS.Array tempMamaItems = levelScript.items[levelScript.LEVEL] as JS.Array;
     if(lastSecond < tempMamaItems.length && tempMamaItems[lastSecond] != null) {
       int tempInt = (int) tempMamaItems[lastSecond];
@@ -577,11 +595,11 @@ public class Globals : DefaultGUI {
     }
   }
 
-  public override int getLevel() {
+  public virtual int getLevel() {
     return levelScript != null ? levelScript.LEVEL : -1;
   }
 
-  public override string formatDate(float time) {
+  public virtual string formatDate(float time) {
     if(time - totalDaysSinceLastMonth >= monthDays[thisMonth]) {
       totalDaysSinceLastMonth += monthDays[thisMonth];
       if(++thisMonth >= monthDays.Length) thisMonth = 0;
@@ -589,7 +607,7 @@ public class Globals : DefaultGUI {
 
     return (1 + time - totalDaysSinceLastMonth) + " "+monthList[thisMonth];
   }
-  public override string formatDay(float time) {
+  public virtual string formatDay(float time) {
     if(time - totalDaysSinceLastMonth >= monthDays[thisMonth]) {
       totalDaysSinceLastMonth += monthDays[thisMonth];
       if(++thisMonth >= monthDays.Length) thisMonth = 0;
@@ -597,18 +615,18 @@ public class Globals : DefaultGUI {
 
     return (1 + time - totalDaysSinceLastMonth) + "";
   }
-  public override string formatMonth(float time) {
+  public virtual string formatMonth(float time) {
     return monthList[thisMonth] as string;
   }
 
   private bool end_level_loaded = false;
-  public override IEnumerator goToEnLevelDelay() {
+  public virtual IEnumerator goToEnLevelDelay() {
     end_level_loaded = true;
     yield return new WaitForSeconds(2);
     jumpScene("end_level");
   }
 
-  public override void showLoserMenu() {
+  public virtual void showLoserMenu() {
     if(levelScript != null) {
       if(campaign.LEVEL == Campaign.GOOD) {
         if(!sunScript.isSuperNovaTotal) jumpScene("end_level");
@@ -661,7 +679,7 @@ public class Globals : DefaultGUI {
     }
   }
 
-  public override void restartMatch() {
+  public virtual void restartMatch() {
     Time.timeScale = 1;
     PAUSE = false;
     DontDestroyOnLoad(GameObject.Find("level"));
@@ -682,7 +700,7 @@ public class Globals : DefaultGUI {
 
   private bool[] used_extra_items = new bool[6];
 
-  public override void showExtraItemsPro() {
+  public virtual void showExtraItemsPro() {
     Globals g = this;
     if(campaign.LEVEL == Campaign.GOOD) {
       rect_item.x = 10*wProp;

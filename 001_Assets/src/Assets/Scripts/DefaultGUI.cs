@@ -4,7 +4,7 @@ using System;
 public class DefaultGUI : MonoBehaviour
 {
     public GUIStyle menuStyle;
-    protected bool show_loading;
+    protected internal bool show_loading;
     protected bool show_buy_pro;
     protected bool show_logro;
 
@@ -143,6 +143,33 @@ public class DefaultGUI : MonoBehaviour
 
     public virtual void CustomGUI()
     {
+    }
+
+    public virtual void loadLanguage()
+    {
+        if (Logros.definitions.Count > 0)
+            return;
+        Logros.definitions[Logros.jugar_endless + "_name"] = "Endless player";
+        Logros.definitions[Logros.jugar_1any + "_name"] = "One year alive";
+        Logros.definitions[Logros.jugar_2anys + "_name"] = "Two years alive";
+        Logros.definitions[Logros.jugar_1any_total + "_name"] = "One year in total";
+        Logros.definitions[Logros.jugar_5anys_totals + "_name"] = "Five years in total";
+        Logros.definitions[Logros.jugar_10anys_totals + "_name"] = "Ten years in total";
+        Logros.definitions[Logros.jugar_100anys_totals + "_name"] = "A century in total";
+        Logros.definitions[Logros.jugar_level1 + "_name"] = "First month";
+        Logros.definitions[Logros.jugar_level6 + "_name"] = "Half a year";
+        Logros.definitions[Logros.jugar_level12 + "_name"] = "The last month";
+        Logros.definitions[Logros.mes12_intacte + "_name"] = "December untouched";
+        Logros.definitions[Logros.mes_intacte + "_name"] = "A month untouched";
+        Logros.definitions[Logros.guanyar_aventures + "_name"] = "Both adventures";
+        Logros.definitions[Logros.guanyar_dolent1 + "_name"] = "Doom in a month";
+        Logros.definitions[Logros.guanyar_dolent2 + "_name"] = "Doom in two months";
+        Logros.definitions[Logros.guanyar_dolent10dies + "_name"] = "Doom in ten days";
+        Logros.definitions[Logros.shield + "_name"] = "Shielded";
+        Logros.definitions[Logros.cocos + "_name"] = "Supernova frenzy";
+        Logros.definitions[Logros.fusrodah + "_name"] = "Fus ro dah";
+        Logros.definitions[Logros.ice + "_name"] = "Ice motion";
+        Logros.definitions[Logros.burger + "_name"] = "Big meal";
     }
 
     public virtual void showLogro()

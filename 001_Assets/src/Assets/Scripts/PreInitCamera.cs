@@ -232,13 +232,13 @@ public class PreInitCamera : DefaultGUI {
 			PreInitCamera.fistTime = false;
 		}
 		
-		this.mobileIntegration.showAd();
-		this.mobileIntegration.trackPageView(Application.loadedLevelName);
+		mobileIntegration.showAd();
+		mobileIntegration.trackPageView(Application.loadedLevelName);
 
 		runImageLoader();
 	}
 	
-	public override void runImageLoader() {
+	public virtual void runImageLoader() {
 		string av = PlayerPrefs.GetString("player_image", String.Empty);
 		if (av != String.Empty) this.playerAvatar = new DefaultGUI.GamesImage(this.rect_del_name, av);
 	}
@@ -340,13 +340,13 @@ public class PreInitCamera : DefaultGUI {
 		}
 		if (Application.platform == RuntimePlatform.Android) {
 			if (Input.GetKeyUp(KeyCode.Escape)) {
-				this.mobileIntegration.trackStop();
+				mobileIntegration.trackStop();
 				Application.Quit();
 			}
 		}
 	}
 	
-	public override void drawNormalMenu() {
+	public virtual void drawNormalMenu() {
 		
 		w = Screen.width * 0.4f;
 		h = Screen.height * 0.55f;
@@ -388,14 +388,14 @@ public class PreInitCamera : DefaultGUI {
 			}
 		}
 		
-		if (!this.mobileIntegration.isLoggedGames()) {
+		if (!mobileIntegration.isLoggedGames()) {
 			this.menuStyle.normal.background = (Texture2D)this.tex_gameandroid;
 			if (GUI.Button(new Rect (Screen.width - this.rect_del_name.width*2, Screen.height - this.rect_del_name.height*2, this.rect_del_name.width*1.5f, this.rect_del_name.height*1.5f), String.Empty, this.menuStyle))
-				this.mobileIntegration.signInGames();
+				mobileIntegration.signInGames();
 		} else {
 			this.menuStyle.normal.background = (Texture2D)this.tex_achievements;
 			if (GUI.Button(new Rect (Screen.width - this.rect_del_name.width*2, Screen.height - this.rect_del_name.height*2, this.rect_del_name.width*1.1f, this.rect_del_name.height*1.5f), String.Empty, this.menuStyle))
-				this.mobileIntegration.showAchievementsGames();
+				mobileIntegration.showAchievementsGames();
 		}
 		
 		this.menuStyle.normal.background = (Texture2D)this.tex_intro;
@@ -422,7 +422,7 @@ public class PreInitCamera : DefaultGUI {
 		this.drawArrows();
 	}
 	
-	public override void drawSettingsMenu() {
+	public virtual void drawSettingsMenu() {
 		GUI.DrawTexture(this.rect_menu, this.menu_background);
 
 		this.buttonstyle.normal.background = null;
@@ -469,18 +469,18 @@ public class PreInitCamera : DefaultGUI {
 			show_share = false;
 		}
 
-		if (this.mobileIntegration.isLoggedGames()) {
+		if (mobileIntegration.isLoggedGames()) {
 			this.buttonstyle.normal.background = (Texture2D)this.btn_disconnect;
 			if (GUI.Button(this.rect_disconnect, String.Empty, this.buttonstyle)) {
 				if (state_fx) AudioSource.PlayClipAtPoint(this.clickClip, transform.position);
-				this.mobileIntegration.signOutGames();
+				mobileIntegration.signOutGames();
 				PlayerPrefs.SetString("player_name", String.Empty);
 				PlayerPrefs.SetString("player_image", String.Empty);
 			}
 		}
 	}
 	
-	public override void drawShareMenu() {
+	public virtual void drawShareMenu() {
 		this.buttonstyle.normal.background = (Texture2D)this.tex_facebook;
 		if (GUI.Button(rect_button_facebook, String.Empty, this.buttonstyle)) {
 			if (state_fx) AudioSource.PlayClipAtPoint(this.clickClip, transform.position);
@@ -505,7 +505,7 @@ public class PreInitCamera : DefaultGUI {
 		}
 	}
 
-	public override void drawSureMenu() {
+	public virtual void drawSureMenu() {
 		GUI.DrawTexture(this.rect_menu, this.tex_sure);
 
 		this.buttonstyle.normal.background = null;
@@ -527,7 +527,7 @@ public class PreInitCamera : DefaultGUI {
 		}
 	}
 	
-	public override void drawArrows() {
+	public virtual void drawArrows() {
 		if (dirArrow == 1) despArrow += 1;
 		else despArrow -= 1;
 		
@@ -614,7 +614,7 @@ public class PreInitCamera : DefaultGUI {
 		}
 	}
 	
-	public override IEnumerator GetCrossPromotion() {
+	public virtual IEnumerator GetCrossPromotion() {
 		WWW www = new WWW ("http://promo.example/banner_server.php?id_producto="+23+"&accion=impresion&platform="+Application.platform.ToString().ToLower());
 		yield return www;
 		
@@ -635,7 +635,7 @@ public class PreInitCamera : DefaultGUI {
 		this.rectTextBanner = new Rect(Screen.width/2, Screen.height*0.2f, Screen.width*0.45f, Screen.height*0.6f);
 	}
 	
-	public override IEnumerator downloadTexture() {
+	public virtual IEnumerator downloadTexture() {
 		WWW www = new WWW ("http://promo.example/images/banners/banner"+PreInitCamera.id_banner+".png");
 		
 		while (!www.isDone) yield return www;

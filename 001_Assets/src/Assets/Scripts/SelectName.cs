@@ -140,7 +140,7 @@ public class SelectName : DefaultGUI
 		}
 	}
 
-	public override bool load_level()
+	public virtual bool load_level()
 	{
 		if(player_name != string.Empty)
 		{

@@ -192,7 +192,7 @@ public class LevelEnd : DefaultGUI
         }
 	}
 	
-	public override string formatEndTime( int time)
+	public virtual string formatEndTime( int time)
 	{
 		var d = 0;
 		while(time > Globals.monthDays[d]){

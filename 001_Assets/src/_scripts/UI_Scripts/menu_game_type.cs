@@ -160,7 +160,7 @@ public class MenuGameType : DefaultGUI
 		
 	}
 	
-	public override void drawMainMenu(){
+	public virtual void drawMainMenu(){
 	
 	}
 

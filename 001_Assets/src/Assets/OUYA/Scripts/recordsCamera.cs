@@ -285,7 +285,7 @@ public class recordsCamera : DefaultGUI
 	//
 	//-----------------------------------------------------------------------------------	
 	
-	public override IEnumerator loadRecords() 
+	public virtual IEnumerator loadRecords() 
 	{	
 		loadedFromServer1 = false;
 		
@@ -302,7 +302,7 @@ public class recordsCamera : DefaultGUI
 		loadedFromServer1 = true;
 	}
 	
-	public override IEnumerator loadRecordsCampaign() 
+	public virtual IEnumerator loadRecordsCampaign() 
 	{
 			
 		loadedFromServer2 = false;
@@ -325,7 +325,7 @@ public class recordsCamera : DefaultGUI
 	//
 	//-----------------------------------------------------------------------------------
 	
-	public override IEnumerator sendRecord(string name, int time)
+	public virtual IEnumerator sendRecord(string name, int time)
 	{
 		mobileIntegration.setRecordMobile (campaign.LEVEL, 1, time);
 		
@@ -367,7 +367,7 @@ public class recordsCamera : DefaultGUI
 		afterSubmission = true;
 	}
 	
-	public override IEnumerator sendRecordCampaign(string name, int time)
+	public virtual IEnumerator sendRecordCampaign(string name, int time)
 	{	
 		mobileIntegration.setRecordMobile (campaign.LEVEL, 2, time);
 		
@@ -390,7 +390,7 @@ public class recordsCamera : DefaultGUI
 	}
 	
 	
-	public override void makeText(Hashtable node, int num)
+	public virtual void makeText(Hashtable node, int num)
 	{
 		GUILayout.BeginHorizontal();
 
@@ -406,12 +406,12 @@ public class recordsCamera : DefaultGUI
 		GUILayout.EndHorizontal();
 	}
 	
-	public override bool checkNetwork()
+	public virtual bool checkNetwork()
 	{
 		return true;
 	}
 	
-	public override string formatEndTime(int time)
+	public virtual string formatEndTime(int time)
 	{
 		int n=0;
 		while(time > Globals.monthDays[n])
