@@ -408,7 +408,7 @@ namespace UnityEngine
 			get
 			{
 				if (waitFor is WaitForSeconds) return Time.time >= until;
-				if (waitFor is WWW) return ((WWW)waitFor).isDone;
+				if (waitFor is WWW) return ((WWW)waitFor).Wait();
 				if (waitFor is Coroutine) return ((Coroutine)waitFor).done;
 				return Time.frameCount > frame;
 			}

@@ -173,12 +173,13 @@ namespace UnityEngine
 
 		readonly string url;
 		volatile byte[] body;
+		readonly Task task;
 		Texture2D tex;
 
 		public WWW(string url)
 		{
 			this.url = url;
-			Task.Run(async () => {
+			task = Task.Run(async () => {
 				byte[] result;
 				try { result = await client.GetByteArrayAsync(url); }
 				catch (Exception) { result = new byte[0]; }
@@ -187,6 +188,9 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return body != null; } }
+
+		// a coroutine waiting on it: the answer comes within the frame (10 s at most)
+		internal bool Wait() { task.Wait(10000); return isDone; }
 		public byte[] bytes { get { return body ?? new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 

@@ -1,0 +1,81 @@
+// Test helpers: the game started through the example host's scenes, its buttons pressed by their texture.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Game
+{
+	static WebServers servers;
+
+	protected Game()
+	{
+		if (servers == null)
+		{
+			servers = new WebServers(Statics.secret_key, Path.Combine(AppContext.BaseDirectory, "banners.json"));
+			WebServers.UseAsProxy(servers.Start(0));
+		}
+		Host.Reset();
+		mobileIntegration.Reset();
+	}
+
+	protected static void Start(string scene)
+	{
+		Program.Start(scene);
+	}
+
+	// the menus up to mode_menu for a side (1 warrior, 2 wizard), with a player name already saved
+	protected static void ModeMenu(int side)
+	{
+		PlayerPrefs.SetString("player_name", "Tester");
+		Start("pre_main");
+		Press(side);
+	}
+
+	protected static void Press(int number)
+	{
+		Host.Press(number);
+		Host.Run(3 * Host.FrameTime);
+	}
+
+	protected static void Press(string texture)
+	{
+		Press(Button(texture).Number);
+	}
+
+	protected static GuiElement Button(string texture)
+	{
+		return Host.Screen.FirstOrDefault(e => e.Number > 0 && e.Texture == texture);
+	}
+
+	// runs frames until the condition holds, at most the given game seconds
+	protected static void WaitFor(Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds && !condition(); t += Host.FrameTime)
+			Host.Frame();
+		Assert.True(condition());
+	}
+
+	protected static string Text
+	{
+		get { return string.Join("\n", Host.Screen.Select(e => e.Text)); }
+	}
+
+	protected static string Scene
+	{
+		get { return Application.loadedLevelName; }
+	}
+
+	protected static T Find<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	protected static void NoExceptions()
+	{
+		Assert.DoesNotContain(Host.Log, line => line.StartsWith("Exception"));
+	}
+}
