@@ -260,8 +260,11 @@ public class Jobs : Game
 		Host.Run(0.5f);
 		Press("Textures/8_highscores_btn_endless");
 		Assert.Matches("^[0-9]+\\. 5000$", Host.Screen.Last(e => e.Kind == "label").Text);
-		Assert.Contains(" Tester", Text);
 		Assert.Equal(5000, PlayerPrefs.GetInt("1_last_send_score"));
+		Start("records");
+		Host.Run(0.5f);
+		Press("Textures/8_highscores_btn_endless");
+		Assert.Contains(" Tester", Text);
 		NoExceptions();
 		Press(1);
 		Assert.Equal("mode_menu", Scene);

@@ -38,6 +38,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			PlayerPrefs.values.Clear();
 			Resources.cache.Clear();
+			Random.rng = new System.Random(0);
 			Time.time = Time.realtimeSinceStartup = Time.levelStart = 0;
 			Time.timeScale = 1;
 			Time.frameCount = 0;

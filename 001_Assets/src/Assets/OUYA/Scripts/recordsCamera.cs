@@ -414,7 +414,7 @@ public class recordsCamera : DefaultGUI
 	public virtual string formatEndTime(int time)
 	{
 		int n=0;
-		while(time > Globals.monthDays[n])
+		while(time >= Globals.monthDays[n])
 		{
 			time = time - Globals.monthDays[n];
 			n++;
