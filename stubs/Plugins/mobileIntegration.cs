@@ -17,7 +17,6 @@ public static class mobileIntegration
 	public static bool storePays;
 
 	static bool lite;
-	static bool adShown;
 	static string page;
 	static bool signedIn;
 	static Dictionary<string, int> best;
@@ -37,7 +36,6 @@ public static class mobileIntegration
 		avatarUrl = "http://games.example/avatar/local.png";
 		storePays = false;
 		lite = false;
-		adShown = false;
 		page = null;
 		signedIn = false;
 		best = new Dictionary<string, int>();
@@ -60,13 +58,11 @@ public static class mobileIntegration
 
 	public static void showAd()
 	{
-		adShown = true;
 		Log("showAd");
 	}
 
 	public static void hideAd()
 	{
-		adShown = false;
 		Log("hideAd");
 	}
 

@@ -262,14 +262,14 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
-				if (type.IsInstanceOfType(c) && !c.marked && !c.destroyed) return c;
+				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
 
 		public Component GetComponent(string type)
 		{
 			foreach (Component c in components)
-				if (c.GetType().Name == type && !c.marked && !c.destroyed) return c;
+				if (c.GetType().Name == type && !c.destroyed) return c;
 			return null;
 		}
 
@@ -356,7 +356,7 @@ namespace UnityEngine
 		public Transform Find(string name)
 		{
 			foreach (Transform t in children)
-				if (t.gameObject.name == name && !t.marked && !t.destroyed) return t;
+				if (t.gameObject.name == name && !t.destroyed) return t;
 			return null;
 		}
 
