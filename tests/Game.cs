@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -33,6 +34,17 @@ public abstract class Game
 		PlayerPrefs.SetString("player_name", "Tester");
 		Start("pre_main");
 		Press(side);
+	}
+
+	// the globals a finished game leaves to the next scene, its scripts stopped
+	protected static Globals EndedGame()
+	{
+		GameObject globalsObject = new GameObject("globals");
+		globalsObject.AddComponent<AudioSource>();
+		Globals globals = globalsObject.AddComponent<Globals>();
+		globals.enabled = false;
+		Object.DontDestroyOnLoad(globalsObject);
+		return globals;
 	}
 
 	protected static void Press(int number)

@@ -231,14 +231,11 @@ public class Jobs : Game
 	public void LevelResultScoresTheWarriorsLevelAndSavesIt()
 	{
 		ModeMenu(1);
-		GameObject globalsObject = new GameObject("globals");
-		Globals globals = globalsObject.AddComponent<Globals>();
-		globals.enabled = false;
+		Globals globals = EndedGame();
 		globals.level = 3;
 		globals.itemPoints = 2;
 		globals.planetHits = 4;
 		globals.destroyedPlanets = 5;
-		Object.DontDestroyOnLoad(globalsObject);
 		Host.LoadLevel("end_level");
 		Assert.Contains("TOTAL:    " + (5000 + 2 * 250 - 4 * 100 + 5 * 150), Text);
 		Assert.Equal(5850, PlayerPrefs.GetInt("1high_score_3"));

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class Rules : Game
 {
@@ -426,13 +425,10 @@ public class Rules : Game
 	{
 		PlayerPrefs.SetInt("2high_score_1", 99999);
 		ModeMenu(2);
-		GameObject globalsObject = new GameObject("globals");
-		Globals globals = globalsObject.AddComponent<Globals>();
-		globals.enabled = false;
+		Globals globals = EndedGame();
 		globals.level = 1;
 		globals.planetHits = 3;
 		globals.playedTime = 26;
-		Object.DontDestroyOnLoad(globalsObject);
 		Host.LoadLevel("end_level");
 		Assert.Contains("TOTAL:    " + (5000 + 3 * 100 + 8 * 150), Text);
 		Assert.Contains("TIME: 8 x 150", Text);
@@ -446,8 +442,7 @@ public class Rules : Game
 	[Fact]
 	public void CalendarTurnsTheMonthAndRecordsFormatTheirDate()
 	{
-		Globals globals = new GameObject("globals").AddComponent<Globals>();
-		globals.enabled = false;
+		Globals globals = EndedGame();
 		Assert.Equal("31 Jan", globals.formatDate(30));
 		Assert.Equal("1 Feb", globals.formatDate(31));
 		Assert.Equal("29", globals.formatDay(59));
@@ -464,12 +459,8 @@ public class Rules : Game
 	public void EndlessRecordIsSentWithItsCheckAndItsPositionShown()
 	{
 		PlayerPrefs.SetString("player_name", "Runner");
-		GameObject globalsObject = new GameObject("globals");
-		globalsObject.AddComponent<AudioSource>();
-		Globals globals = globalsObject.AddComponent<Globals>();
-		globals.enabled = false;
+		Globals globals = EndedGame();
 		globals.finishTime = 45;
-		Object.DontDestroyOnLoad(globalsObject);
 		Host.LoadLevel("records");
 		Host.Run(0.5f);
 		Assert.Equal(45, PlayerPrefs.GetInt("1_endless_score"));
