@@ -266,6 +266,9 @@ public class Rules : Game
 		Assert.Equal(100 + size / 2, sun.sizeTarget.x);
 		Assert.Equal(1, globals.planetHits);
 		Assert.True(Math.Abs(planet.transform.position.x) >= 2100);
+		Vector3 shaken = Find<MeshFilter>("Sun").mesh.vertices[0];
+		Host.Frame();
+		Assert.NotEqual(shaken.x, Find<MeshFilter>("Sun").mesh.vertices[0].x);
 
 		Press("Textures/power_up_shield_icon");
 		OntoTheSun(Newest("item"));
@@ -413,10 +416,10 @@ public class Rules : Game
 	public void NextScorerComesFromTheLeaderboard()
 	{
 		mobileIntegration.signInGames();
-		mobileIntegration.setRecordMobile(Campaign.GOOD, 1, 40);
-		mobileIntegration.setRecordMobile(Campaign.GOOD, 1, 30);
+		Globals globals = Endless(1);
+		WaitFor(() => globals.END_GAME, 90);
 		Endless(1);
-		Assert.Contains("Next score:\n1 " + mobileIntegration.playerName + "\n40 days", Text);
+		Assert.Contains("Next score:\n1 " + mobileIntegration.playerName + "\n" + globals.finishTime + " days", Text);
 		Assert.Contains(Host.Screen, e => e.Texture == mobileIntegration.avatarUrl);
 	}
 
