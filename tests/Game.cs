@@ -58,6 +58,18 @@ public abstract class Game
 		Press(Button(texture).Number);
 	}
 
+	// level N of the level map (its open levels are drawn with the next-level background)
+	protected static void PressLevel(int number)
+	{
+		Press(Host.Screen.Where(e => e.Texture == "Buttons/3_2_select_next_level_bg").ElementAt(number - 1).Number);
+	}
+
+	// the buy-pro overlay's purchase button (no texture of its own)
+	protected static void PressBuy()
+	{
+		Press(Host.Screen.First(e => e.Number > 0 && e.Texture == null && e.Rect.y == 400).Number);
+	}
+
 	protected static GuiElement Button(string texture)
 	{
 		return Host.Screen.FirstOrDefault(e => e.Number > 0 && e.Texture == texture);

@@ -134,7 +134,7 @@ public class Jobs : Game
 		ModeMenu(1);
 		Press("Buttons/3_warrior_endless_btn");
 		Assert.Equal("mode_menu", Scene);
-		Press(Host.Screen.First(e => e.Number > 0 && e.Texture == null && e.Rect.y == 400).Number);
+		PressBuy();
 		Assert.Contains(Host.Log, line => line.StartsWith("mobileIntegration: startPurchaseInApp unlock_game"));
 		Host.Run(2);
 		Assert.True(Statics.IS_LITE);
@@ -165,7 +165,7 @@ public class Jobs : Game
 		Press("Buttons/3_warrior_adventure_btn");
 		Assert.Equal(10, Host.Screen.Count(e => e.Texture == "Buttons/3_2_select_level_lock"));
 		Assert.Single(Host.Screen, e => e.Texture == "Buttons/3_2_select_level_succeed");
-		Press(Host.Screen.Where(e => e.Texture == "Buttons/3_2_select_next_level_bg").ElementAt(1).Number);
+		PressLevel(2);
 		Assert.Equal("test", Scene);
 		Level level = Find<Level>("level");
 		Assert.Equal(2, level.LEVEL);
@@ -198,7 +198,7 @@ public class Jobs : Game
 		PlayerPrefs.SetInt("2_best_level", 1);
 		ModeMenu(2);
 		Press("Buttons/3_wizard_adventure_btn");
-		Press(Host.Screen.Where(e => e.Texture == "Buttons/3_2_select_next_level_bg").ElementAt(1).Number);
+		PressLevel(2);
 		Assert.Equal("play_kill", Scene);
 		Globals globals = Find<Globals>("globals");
 		WaitFor(() => Scene == "end_level", 90);

@@ -23,7 +23,7 @@ public class Rules : Game
 		PlayerPrefs.SetInt(side + "_best_level", number - 1);
 		ModeMenu(side);
 		Press(side == 1 ? "Buttons/3_warrior_adventure_btn" : "Buttons/3_wizard_adventure_btn");
-		Press(Host.Screen.Where(e => e.Texture == "Buttons/3_2_select_next_level_bg").ElementAt(number - 1).Number);
+		PressLevel(number);
 		return Find<Globals>("globals");
 	}
 
@@ -159,21 +159,21 @@ public class Rules : Game
 		Press(Host.Screen.Last(e => e.Texture == "Buttons/3_2_select_next_level_bg").Number);
 		Assert.Equal("levels", Scene);
 		Assert.Contains(Host.Screen, e => e.Texture == "Textures/10_buy_pro");
-		Press(Host.Screen.First(e => e.Number > 0 && e.Texture == null && e.Rect.y == 400).Number);
+		PressBuy();
 		Host.Run(2);
 		Assert.True(Statics.IS_LITE);
 		Host.Run(1);
 		Press("Buttons/10_buy_pro_close_btn");
 		Assert.Equal("levels", Scene);
 		Assert.DoesNotContain(Host.Screen, e => e.Texture == "Textures/10_buy_pro");
-		Press(Host.Screen.Where(e => e.Texture == "Buttons/3_2_select_next_level_bg").ElementAt(1).Number);
+		PressLevel(2);
 		Assert.Equal("test", Scene);
 		Assert.Null(Button("Textures/power_up_shield_icon"));
 
 		mobileIntegration.storePays = true;
 		ModeMenu(1);
 		Press("Buttons/3_warrior_endless_btn");
-		Press(Host.Screen.First(e => e.Number > 0 && e.Texture == null && e.Rect.y == 400).Number);
+		PressBuy();
 		Host.Run(2);
 		Assert.False(Statics.IS_LITE);
 		Assert.Contains("unlock_game ok", Host.Log);
