@@ -154,6 +154,7 @@ public class Jobs : Game
 		Assert.True(Statics.IS_LITE);
 		Press("Buttons/1_home_no_btn");
 		Assert.Equal("pre_main", Scene);
+		Assert.Equal("", PlayerPrefs.GetString("player_name", ""));
 		NoExceptions();
 	}
 

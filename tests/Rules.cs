@@ -235,8 +235,13 @@ public class Rules : Game
 		Host.Run(1);
 		Press(Host.Screen.Last(e => e.Number > 0 && e.Text == " ").Number);
 		Assert.Equal("mode_menu", Scene);
+		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(Campaign.ENDLESS, Find<Campaign>("campaign").records_view);
 		Assert.Null(GameObject.Find("globals"));
+		Press("Buttons/3_warrior_endless_btn");
+		Host.Key(KeyCode.Escape);
+		Host.Run(0.1f);
+		Assert.Equal("mode_menu", Scene);
 		NoExceptions();
 	}
 
@@ -389,7 +394,7 @@ public class Rules : Game
 		Assert.InRange(Sun.transform.position.x, moved / 3 - 50, moved / 3 + 50);
 		Host.Release();
 
-		PlayerPrefs.SetString("control", "accelerometer");
+		PlayerPrefs.DeleteAll();
 		Endless(1);
 		Host.Touch(1000, 700);
 		Host.Tilt(0, -1);
@@ -431,7 +436,7 @@ public class Rules : Game
 		Globals globals = EndedGame();
 		globals.level = 1;
 		globals.planetHits = 3;
-		globals.playedTime = 26;
+		globals.playedTime = 14;
 		Host.LoadLevel("end_level");
 		Assert.Contains("TOTAL:    " + (5000 + 3 * 100 + 8 * 150), Text);
 		Assert.Contains("TIME: 8 x 150", Text);

@@ -137,7 +137,7 @@ public class Globals : DefaultGUI {
     sun = GameObject.Find("Sun");
     sunScript = sun.GetComponent(typeof(SunRules)) as SunRules;
 
-    mode = PlayerPrefs.GetString("control", "touch");
+    mode = PlayerPrefs.GetString("control", "accelerometer");
 
     Time.timeScale = 1;
 
@@ -365,7 +365,6 @@ public class Globals : DefaultGUI {
       if (Input.GetKey (KeyCode.Escape)){
         jumpScene("mode_menu");
         Destroy (GameObject.FindGameObjectWithTag("level"));
-        Destroy (GameObject.FindGameObjectWithTag("campaign"));
       }else if(Input.GetKey (KeyCode.Menu)) {
         PAUSE = !PAUSE;
         Time.timeScale = (Time.timeScale + 1) % 2;
@@ -650,6 +649,7 @@ public class Globals : DefaultGUI {
         menuStyle.normal.background = null;
         if (GUI.Button(new Rect(endButtonX , endButtonY,wMenuBut, wMenuBut), " ",menuStyle)) {
           if(state_fx) AudioSource.PlayClipAtPoint(clickClip, transform.position);
+          Time.timeScale = 1;
           jumpScene("mode_menu");
         }
 
@@ -662,12 +662,14 @@ public class Globals : DefaultGUI {
           if(state_fx) AudioSource.PlayClipAtPoint(clickClip, transform.position);
           if(level < 0) campaign.records_view = Campaign.ENDLESS;
           else campaign.records_view = Campaign.CAMPAIGN;
+          Time.timeScale = 1;
           jumpScene("mode_menu");
         }
       }else {
         menuStyle.normal.background = null;
         if (GUI.Button(new Rect(endButtonX, endButtonY, wMenuBut, wMenuBut), " ",menuStyle)) {
           if(state_fx) AudioSource.PlayClipAtPoint(clickClip, transform.position);
+          Time.timeScale = 1;
           jumpScene("mode_menu");
         }
 

@@ -97,7 +97,6 @@ public class PromoCode : DefaultGUI
 		if(GUI.Button(rect_button_no, string.Empty, menuStyle))
 		{
 			if(state_fx) AudioSource.PlayClipAtPoint(clickClip, transform.position);
-			PlayerPrefs.SetString("player_name", "Shy player");
 			if(campaign != null && campaign.LEVEL != 0)
 				jumpScene("mode_menu");
 			else

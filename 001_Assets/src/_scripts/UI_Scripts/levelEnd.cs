@@ -128,7 +128,7 @@ public class LevelEnd : DefaultGUI
 	   	msg_powerups = "POWER-UPS: "+globals.itemPoints + " x 250";
 		msg_duration = "BASE: "+5000;
 	   	if(campaign.LEVEL == Campaign.GOOD)msg_duration = "DESTRUCTION: "+globals.destroyedPlanets+ " x 150";
-	   	else if(campaign.LEVEL == Campaign.BAD)msg_duration = "TIME: "+(int)Mathf.Sqrt(95-globals.playedTime)+ " x 150";
+	   	else if(campaign.LEVEL == Campaign.BAD)msg_duration = "TIME: "+(int)Mathf.Sqrt(90-globals.playedTime)+ " x 150";
 	   	
 	   	msg_total = "TOTAL:    "+total_score;
 	   	
