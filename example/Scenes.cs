@@ -87,15 +87,15 @@ public static class Scenes
 				records.mySkin = new GUISkin();
 				CampaignObject(Campaign.GOOD);
 				break;
-			case "test":
-			case "play_kill": Game(null); break;
+			case "test": Game(null); break;
+			case "play_kill": Game(null).playerSideMode = 1; break;
 			case "tutorial": Game(typeof(Tutorial), "shield", 1, "cocos", 2); break;
-			case "tutorial_kill": Game(typeof(TutorialKill), "iceslow", 4, "burger", 5); break;
+			case "tutorial_kill": Game(typeof(TutorialKill), "iceslow", 4, "burger", 5).playerSideMode = 1; break;
 		}
 	}
 
 	// test, play_kill, tutorial and tutorial_kill: the field, the sun, globals and the prefabs they create
-	static void Game(Type tutorial, params object[] items)
+	static Globals Game(Type tutorial, params object[] items)
 	{
 		GameObject camera = Obj("Main Camera", null, null, typeof(Camera));
 		if (tutorial != null)
@@ -154,6 +154,7 @@ public static class Scenes
 		// the tutorial's power-ups wait off the field until it places them
 		for (int i = 0; i < items.Length; i += 2)
 			Item(Obj((string)items[i], null, null), (int)items[i + 1]).transform.position = new Vector3(i == 0 ? -600 : 600, 3000, 0);
+		return globals;
 	}
 
 	static GameObject Item(GameObject item, int type)

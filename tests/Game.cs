@@ -75,6 +75,18 @@ public abstract class Game
 		return Host.Screen.FirstOrDefault(e => e.Number > 0 && e.Texture == texture);
 	}
 
+	// a finger slid over an object of the field: held at its screen point, moved by (dx, dy) pixels in a frame, lifted
+	protected static void Slide(GameObject o, float dx, float dy)
+	{
+		float x = (o.transform.position.x / 2100 + 1) / 2 * Host.ScreenWidth, y = (o.transform.position.y / 1500 + 1) / 2 * Host.ScreenHeight;
+		Host.Touch(x, y);
+		Host.Frame();
+		Host.Touch(x + dx, y + dy);
+		Host.Frame();
+		Host.Release();
+		Host.Frame();
+	}
+
 	// runs frames until the condition holds, at most the given game seconds
 	protected static void WaitFor(Func<bool> condition, float seconds)
 	{

@@ -202,7 +202,16 @@ public class Jobs : Game
 		PressLevel(2);
 		Assert.Equal("play_kill", Scene);
 		Globals globals = Find<Globals>("globals");
-		WaitFor(() => Scene == "end_level", 90);
+		WaitFor(() =>
+		{
+			foreach (GameObject planet in GameObject.FindGameObjectsWithTag("Respawn"))
+				if (!planet.GetComponent<Gravitable>().isThrown)
+				{
+					Vector3 toSun = (GameObject.Find("Sun").transform.position - planet.transform.position).normalized * 8;
+					Slide(planet, toSun.x, toSun.y);
+				}
+			return Scene == "end_level";
+		}, 90);
 		Assert.Equal(2, PlayerPrefs.GetInt("2_best_level"));
 		int total = 5000 + globals.itemPoints * 250 + globals.planetHits * 100 + (int)Mathf.Sqrt(90 - globals.playedTime) * 150;
 		Host.Frame();

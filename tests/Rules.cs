@@ -401,6 +401,32 @@ public class Rules : Game
 		Host.Run(1);
 		Assert.True(Sun.transform.position.y < -1000);
 		Assert.InRange(Sun.transform.position.x, -1, 1);
+		Host.Run(2);
+		Assert.Equal(-1500 + 50, Sun.transform.position.y);
+	}
+
+	[Fact]
+	public void WizardThrowsPlanetsBySlidingAndTheSunAvoidsThem()
+	{
+		Globals globals = Endless(2);
+		globals.createPlanet();
+		GameObject planet = Newest("Respawn");
+		Vector3 still = planet.transform.position;
+		Host.Run(1);
+		Assert.Equal(still, planet.transform.position);
+		Slide(planet, 0, 5);
+		Assert.True(planet.GetComponent<Gravitable>().isThrown);
+		Assert.InRange(planet.rigidbody.velocity.y, 500, 700);
+		Slide(planet, 0, -5);
+		Assert.InRange(planet.rigidbody.velocity.y, -700, -500);
+
+		globals.createPlanet();
+		Newest("Respawn").transform.position = new Vector3(300, 0, 0);
+		Host.Run(0.5f);
+		Assert.InRange(Sun.transform.position.x, -320, -280);
+		Sun.hasIceSpeed = true;
+		Host.Run(0.5f);
+		Assert.InRange(Sun.transform.position.x, -420, -380);
 	}
 
 	[Fact]

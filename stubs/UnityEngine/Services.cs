@@ -233,5 +233,6 @@ namespace UnityEngine
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
+		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 	}
 }

@@ -372,19 +372,44 @@ public class Globals : DefaultGUI {
     }
   }
 
-  // Mueve el sol segun el modo de control (touch, joystick, accelerometer)
+  // Mueve el sol segun el modo de control (touch, joystick, accelerometer), o lejos de los planetas (mago), dentro del campo
   private Vector3 touchStart;
   private void moveSun() {
     Vector3 finger = new Vector3((Input.mousePosition.x / Screen.width * 2 - 1) * 2100, (Input.mousePosition.y / Screen.height * 2 - 1) * 1500, 0);
-    if(Input.GetMouseButtonDown(0)) touchStart = finger;
+    if(Input.GetMouseButtonDown(0)) touchStart = lastFinger = finger;
 
     Vector3 move = Vector3.zero;
-    if(mode == "accelerometer") move = new Vector3(Input.acceleration.x, Input.acceleration.y, 0);
+    if(playerSideMode == 1) move = throwAndAvoidPlanets(finger);
+    else if(mode == "accelerometer") move = new Vector3(Input.acceleration.x, Input.acceleration.y, 0);
     else if(mode == "touch" && Input.GetMouseButton(0)) move = (finger - sun.transform.position) / 300;
     else if(mode == "joystick" && Input.GetMouseButton(0)) move = (finger - touchStart) / 300;
     if(move.magnitude > 1) move = move.normalized;
 
-    sun.transform.position += move * (sunScript.hasIceSpeed ? 600 : 1800) * Time.deltaTime;
+    float speed = playerSideMode == 1 ? (sunScript.hasIceSpeed ? 200 : 600) : (sunScript.hasIceSpeed ? 600 : 1800);
+    Vector3 position = sun.transform.position + move * speed * Time.deltaTime;
+    float radius = sun.transform.localScale.x / 2;
+    sun.transform.position = new Vector3(Mathf.Clamp(position.x, radius - 2100, 2100 - radius), Mathf.Clamp(position.y, radius - 1500, 1500 - radius), position.z);
+  }
+
+  // Mago: el dedo que se desliza sobre un planeta lo lanza con su velocidad; devuelve hacia donde el sol esquiva el planeta mas cercano
+  private Vector3 lastFinger;
+  private Vector3 throwAndAvoidPlanets(Vector3 finger) {
+    Vector3 away = Vector3.zero;
+    float nearest = Item.VITAL_RADIUS;
+    foreach(GameObject planet in GameObject.FindGameObjectsWithTag("Respawn")) {
+      if(Input.GetMouseButton(0) && Time.deltaTime > 0 && (finger - lastFinger).magnitude > 0 && (planet.transform.position - lastFinger).magnitude < planet.transform.localScale.x / 2) {
+        (planet.GetComponent(typeof(Gravitable)) as Gravitable).isThrown = true;
+        planet.rigidbody.velocity = (finger - lastFinger) / Time.deltaTime;
+      }
+
+      Vector3 distance = sun.transform.position - planet.transform.position;
+      if(distance.magnitude < nearest) {
+        nearest = distance.magnitude;
+        away = distance.normalized;
+      }
+    }
+    lastFinger = finger;
+    return away;
   }
 
   // Creacion de planetas de la campaÃ±a
