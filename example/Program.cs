@@ -39,6 +39,7 @@ public static class Program
 			}
 			Print();
 		}
+		PlayerPrefs.Save();
 		servers.Stop();
 	}
 
@@ -76,5 +77,15 @@ public static class Program
 			string where = string.Format(CultureInfo.InvariantCulture, "({0:0},{1:0} {2:0}x{3:0})", e.Rect.x, e.Rect.y, e.Rect.width, e.Rect.height);
 			Console.WriteLine("  " + (e.Kind == "button" ? "[" + e.Number + "]" : e.Kind) + " " + where + " " + what);
 		}
+
+		// the field as the game's camera shows it, in the touch's screen points (field x ±2100, y ±1500, origin bottom left)
+		foreach (string tag in new string[] { null, "Respawn", "comet", "blackhole", "item" })
+			foreach (GameObject o in tag == null ? new GameObject[] { GameObject.Find("Sun") } : GameObject.FindGameObjectsWithTag(tag))
+				if (o != null)
+				{
+					Vector3 p = o.transform.position, size = o.transform.localScale;
+					Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at ({1:0},{2:0}) size {3:0}x{4:0}", o.name,
+						(p.x + 2100) / 4200 * Host.ScreenWidth, (p.y + 1500) / 3000 * Host.ScreenHeight, size.x / 4200 * Host.ScreenWidth, size.y / 3000 * Host.ScreenHeight));
+				}
 	}
 }

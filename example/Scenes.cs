@@ -45,9 +45,11 @@ public static class Scenes
 		return music;
 	}
 
-	static void CampaignObject(int level)
+	static GameObject CampaignObject(int level)
 	{
-		Obj("campaign", "campaign", null, typeof(Campaign), typeof(InAppPayments)).GetComponent<Campaign>().LEVEL = level;
+		GameObject campaign = Obj("campaign", "campaign", null, typeof(Campaign), typeof(InAppPayments));
+		campaign.GetComponent<Campaign>().LEVEL = level;
+		return campaign;
 	}
 
 	public static void Build(string scene)
@@ -85,7 +87,7 @@ public static class Scenes
 				recordsCamera records = Camera<recordsCamera>();
 				records.musicPrefab = Music();
 				records.mySkin = new GUISkin();
-				CampaignObject(Campaign.GOOD);
+				GameObject.DontDestroyOnLoad(CampaignObject(Campaign.GOOD));
 				break;
 			case "test": Game(null); break;
 			case "play_kill": Game(null).playerSideMode = 1; break;
