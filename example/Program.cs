@@ -7,15 +7,17 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		string scene = "main";
+		string scene = "main", serversFile = null;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--prefs")
 				Host.PrefsFile = args[++i];
+			else if (args[i] == "--servers")
+				serversFile = args[++i];
 			else
 				scene = args[i];
 		}
-		WebServers servers = new WebServers(Statics.secret_key, System.IO.Path.Combine(AppContext.BaseDirectory, "banners.json"));
+		WebServers servers = new WebServers(Statics.secret_key, System.IO.Path.Combine(AppContext.BaseDirectory, "banners.json"), serversFile);
 		WebServers.UseAsProxy(servers.Start(0));
 		Start(scene);
 		Print();

@@ -1,4 +1,5 @@
 // Stand-in for the game's web servers (records, promotion banners, promo codes): one HTTP/1.1 server on 127.0.0.1 answering by path.
+// Like the real servers it keeps its data (the records tables, each product's banner rotation) in a file when given one.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,12 +16,18 @@ public class WebServers
 {
 	string secretKey;
 	Dictionary<string, List<Dictionary<string, string>>> banners;
-	Dictionary<string, int> nextBanner = new Dictionary<string, int>();
-	Dictionary<string, List<Record>> tables = new Dictionary<string, List<Record>>();
+	string dataFile;
+	Data data = new Data();
 	object sync = new object();
 	TcpListener listener;
 	static readonly byte[] blankPng = MakePng(64, 32);
-	static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+	static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping, IncludeFields = true };
+
+	class Data
+	{
+		public Dictionary<string, int> nextBanner = new Dictionary<string, int>();
+		public Dictionary<string, List<Record>> tables = new Dictionary<string, List<Record>>();
+	}
 
 	class Record
 	{
@@ -28,9 +35,10 @@ public class WebServers
 		public int score;
 	}
 
-	public WebServers(string secretKey, string bannersFile)
+	public WebServers(string secretKey, string bannersFile, string dataFile = null)
 	{
 		this.secretKey = secretKey;
+		this.dataFile = dataFile;
 		banners = JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string>>>>(File.ReadAllText(bannersFile));
 	}
 
@@ -41,6 +49,8 @@ public class WebServers
 
 	public int Start(int port)
 	{
+		if (dataFile != null && File.Exists(dataFile))
+			data = JsonSerializer.Deserialize<Data>(File.ReadAllText(dataFile), jsonOptions);
 		listener = new TcpListener(IPAddress.Loopback, port);
 		listener.Start();
 		TcpListener l = listener;
@@ -177,9 +187,9 @@ public class WebServers
 	{
 		string key = kind + ":" + type;
 		List<Record> table;
-		if (!tables.TryGetValue(key, out table)) {
+		if (!data.tables.TryGetValue(key, out table)) {
 			table = new List<Record>();
-			tables[key] = table;
+			data.tables[key] = table;
 		}
 		return table;
 	}
@@ -209,6 +219,7 @@ public class WebServers
 			while (i < table.Count && (lowestFirst ? table[i].score <= value : table[i].score >= value))
 				i++;
 			table.Insert(i, record);
+			Save();
 			return (i + 1).ToString();
 		}
 	}
@@ -225,9 +236,10 @@ public class WebServers
 		Dictionary<string, string> banner;
 		lock (sync) {
 			int n;
-			nextBanner.TryGetValue(product, out n);
+			data.nextBanner.TryGetValue(product, out n);
 			banner = list[n % list.Count];
-			nextBanner[product] = n + 1;
+			data.nextBanner[product] = n + 1;
+			Save();
 		}
 		return JsonSerializer.Serialize(new {
 			codigo = "1",
@@ -235,6 +247,13 @@ public class WebServers
 			titulo = Get(banner, "titulo"),
 			descripcion = Get(banner, "descripcion")
 		}, jsonOptions);
+	}
+
+	// called under the lock after each change
+	void Save()
+	{
+		if (dataFile != null)
+			File.WriteAllText(dataFile, JsonSerializer.Serialize(data, jsonOptions));
 	}
 
 	// A white RGB PNG: signature, IHDR, one zlib-compressed IDAT, IEND.
