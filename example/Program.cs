@@ -55,6 +55,12 @@ public static class Program
 		Host.LoadLevel(scene);
 	}
 
+	// a point of the field (x ±2100, y ±1500) on the screen, origin bottom left, as the touch maps it
+	public static Vector3 ScreenPoint(Vector3 field)
+	{
+		return new Vector3((field.x + 2100) / 4200 * Host.ScreenWidth, (field.y + 1500) / 3000 * Host.ScreenHeight, 0);
+	}
+
 	static float Number(string arg, int index)
 	{
 		return float.Parse(arg.Split(' ')[index], CultureInfo.InvariantCulture);
@@ -80,14 +86,14 @@ public static class Program
 			Console.WriteLine("  " + (e.Kind == "button" ? "[" + e.Number + "]" : e.Kind) + " " + where + " " + what);
 		}
 
-		// the field as the game's camera shows it, in the touch's screen points (field x ±2100, y ±1500, origin bottom left)
+		// the field as the game's camera shows it, in the touch's screen points
 		foreach (string tag in new string[] { null, "Respawn", "comet", "blackhole", "item" })
 			foreach (GameObject o in tag == null ? new GameObject[] { GameObject.Find("Sun") } : GameObject.FindGameObjectsWithTag(tag))
 				if (o != null)
 				{
-					Vector3 p = o.transform.position, size = o.transform.localScale;
+					Vector3 p = ScreenPoint(o.transform.position), size = o.transform.localScale;
 					Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at ({1:0},{2:0}) size {3:0}x{4:0}", o.name,
-						(p.x + 2100) / 4200 * Host.ScreenWidth, (p.y + 1500) / 3000 * Host.ScreenHeight, size.x / 4200 * Host.ScreenWidth, size.y / 3000 * Host.ScreenHeight));
+						p.x, p.y, size.x / 4200 * Host.ScreenWidth, size.y / 3000 * Host.ScreenHeight));
 				}
 	}
 }

@@ -78,10 +78,10 @@ public abstract class Game
 	// a finger slid over an object of the field: held at its screen point, moved by (dx, dy) pixels in a frame, lifted
 	protected static void Slide(GameObject o, float dx, float dy)
 	{
-		float x = (o.transform.position.x / 2100 + 1) / 2 * Host.ScreenWidth, y = (o.transform.position.y / 1500 + 1) / 2 * Host.ScreenHeight;
-		Host.Touch(x, y);
+		Vector3 at = Program.ScreenPoint(o.transform.position);
+		Host.Touch(at.x, at.y);
 		Host.Frame();
-		Host.Touch(x + dx, y + dy);
+		Host.Touch(at.x + dx, at.y + dy);
 		Host.Frame();
 		Host.Release();
 		Host.Frame();

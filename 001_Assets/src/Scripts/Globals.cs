@@ -396,8 +396,9 @@ public class Globals : DefaultGUI {
   private Vector3 throwAndAvoidPlanets(Vector3 finger) {
     Vector3 away = Vector3.zero;
     float nearest = Item.VITAL_RADIUS;
+    bool sliding = Input.GetMouseButton(0) && Time.deltaTime > 0 && (finger - lastFinger).magnitude > 0;
     foreach(GameObject planet in GameObject.FindGameObjectsWithTag("Respawn")) {
-      if(Input.GetMouseButton(0) && Time.deltaTime > 0 && (finger - lastFinger).magnitude > 0 && (planet.transform.position - lastFinger).magnitude < planet.transform.localScale.x / 2) {
+      if(sliding && (planet.transform.position - lastFinger).magnitude < planet.transform.localScale.x / 2) {
         (planet.GetComponent(typeof(Gravitable)) as Gravitable).isThrown = true;
         planet.rigidbody.velocity = (finger - lastFinger) / Time.deltaTime;
       }
