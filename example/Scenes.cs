@@ -78,7 +78,10 @@ public static class Scenes
 			case "promo_code": Camera<PromoCode>(); break;
 			case "credits": Camera<Credits>(); break;
 			case "options": Camera<optionsCamera>(); break;
-			case "comic": Camera<comicCamera>().skip = Tex("skip"); break;
+			case "comic":
+				Camera<comicCamera>().skip = Tex("skip");
+				GameObject.DontDestroyOnLoad(CampaignObject(Campaign.GOOD));
+				break;
 			case "levels":
 				Camera<levelCamera>().musicPrefab = Music();
 				Obj("level", "level", null, typeof(Level));

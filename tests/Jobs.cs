@@ -309,5 +309,7 @@ public class Jobs : Game
 		Start("comic");
 		Host.Frame();
 		Assert.Equal("test", Scene);
+		Host.Run(1);
+		NoExceptions();
 	}
 }
