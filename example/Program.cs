@@ -1,5 +1,6 @@
 // The example host: starts the web servers stand-in, loads a scene and drives the frame loop by typed commands.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -87,13 +88,15 @@ public static class Program
 		}
 
 		// the field as the game's camera shows it, in the touch's screen points
-		foreach (string tag in new string[] { null, "Respawn", "comet", "blackhole", "item" })
-			foreach (GameObject o in tag == null ? new GameObject[] { GameObject.Find("Sun") } : GameObject.FindGameObjectsWithTag(tag))
-				if (o != null)
-				{
-					Vector3 p = ScreenPoint(o.transform.position), size = o.transform.localScale;
-					Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at ({1:0},{2:0}) size {3:0}x{4:0}", o.name,
-						p.x, p.y, size.x / 4200 * Host.ScreenWidth, size.y / 3000 * Host.ScreenHeight));
-				}
+		List<GameObject> field = new List<GameObject> { GameObject.Find("Sun") };
+		foreach (string tag in new string[] { "Respawn", "comet", "blackhole", "item" })
+			field.AddRange(GameObject.FindGameObjectsWithTag(tag));
+		foreach (GameObject o in field)
+			if (o != null)
+			{
+				Vector3 p = ScreenPoint(o.transform.position), size = o.transform.localScale;
+				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at ({1:0},{2:0}) size {3:0}x{4:0}", o.name,
+					p.x, p.y, size.x / 4200 * Host.ScreenWidth, size.y / 3000 * Host.ScreenHeight));
+			}
 	}
 }
