@@ -28,17 +28,25 @@ public static class Program
 		{
 			string[] word = line.Trim().Split(' ', 2);
 			string arg = word.Length > 1 ? word[1] : "";
-			switch (word[0])
+			try
 			{
-				case "wait": Host.Run(Number(arg, 0)); break;
-				case "press": Host.Press(int.Parse(arg)); Host.Frame(); break;
-				case "key": Host.Key(Enum.Parse<KeyCode>(arg)); Host.Run(2 * Host.FrameTime); break;
-				case "type": Host.Type(arg); Host.Frame(); break;
-				case "touch": Host.Touch(Number(arg, 0), Number(arg, 1)); Host.Frame(); break;
-				case "release": Host.Release(); Host.Frame(); break;
-				case "tilt": Host.Tilt(Number(arg, 0), Number(arg, 1)); Host.Frame(); break;
-				case "quit": Host.Quit = true; continue;
-				default: Console.WriteLine("commands: wait SECONDS, press N, key NAME, type TEXT, touch X Y, release, tilt X Y, quit"); continue;
+				switch (word[0])
+				{
+					case "wait": Host.Run(Number(arg, 0)); break;
+					case "press": Host.Press(int.Parse(arg)); Host.Frame(); break;
+					case "key": Host.Key(Enum.Parse<KeyCode>(arg)); Host.Run(2 * Host.FrameTime); break;
+					case "type": Host.Type(arg); Host.Frame(); break;
+					case "touch": Host.Touch(Number(arg, 0), Number(arg, 1)); Host.Frame(); break;
+					case "release": Host.Release(); Host.Frame(); break;
+					case "tilt": Host.Tilt(Number(arg, 0), Number(arg, 1)); Host.Frame(); break;
+					case "quit": Host.Quit = true; continue;
+					default: Console.WriteLine("commands: wait SECONDS, press N, key NAME, type TEXT, touch X Y, release, tilt X Y, quit"); continue;
+				}
+			}
+			catch (Exception e) when (e is FormatException || e is OverflowException || e is IndexOutOfRangeException || e is ArgumentException)
+			{
+				Console.WriteLine("bad argument: " + line);
+				continue;
 			}
 			Print();
 		}
