@@ -24,7 +24,9 @@ public class Jobs : Game
 	[Fact]
 	public void IntroComicShowsSixPagesOneEveryThreeSecondsThenSkips()
 	{
-		Start("Trailer");
+		ModeMenu(1);
+		Press("Buttons/3_wizard_back_btn");
+		Press("Buttons/1_home_intro_btn");
 		Host.Run(1);
 		Assert.Contains(Host.Screen, e => e.Texture == "Textures/comic/story_img1");
 		Assert.DoesNotContain(Host.Screen, e => e.Texture == "Textures/comic/story_img2");
@@ -125,6 +127,11 @@ public class Jobs : Game
 		ModeMenu(1);
 		Press("Buttons/3_warrior_adventure_btn");
 		Assert.Equal("levels", Scene);
+		ModeMenu(1);
+		Host.Key(KeyCode.Escape);
+		Host.Run(0.2f);
+		Assert.Equal("pre_main", Scene);
+		Assert.False(Host.Quit);
 		NoExceptions();
 	}
 
@@ -263,6 +270,13 @@ public class Jobs : Game
 		PlayerPrefs.SetString("player_name", "Tester");
 		PlayerPrefs.SetInt("1_best_level", 1);
 		PlayerPrefs.SetInt("1high_score_1", 5000);
+		string url = Statics.url;
+		Statics.url = url + "down/";
+		Start("records");
+		Host.Run(0.5f);
+		Statics.url = url;
+		Assert.DoesNotContain("Loading", Text);
+		Assert.Equal(0, PlayerPrefs.GetInt("1_last_send_score"));
 		Start("records");
 		Host.Run(0.5f);
 		Press("Textures/8_highscores_btn_endless");

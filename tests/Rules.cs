@@ -225,6 +225,12 @@ public class Rules : Game
 		Press(3);
 		Assert.False(globals.PAUSE);
 		Assert.Equal(1, Time.timeScale);
+		Host.Key(KeyCode.Menu);
+		Host.Frame();
+		Host.Key(KeyCode.Menu);
+		Host.Run(0.1f);
+		Assert.True(globals.PAUSE);
+		Press(3);
 		Press("pause");
 		Press(2);
 		Assert.Equal("test", Scene);
@@ -427,6 +433,14 @@ public class Rules : Game
 		Sun.hasIceSpeed = true;
 		Host.Run(0.5f);
 		Assert.InRange(Sun.transform.position.x, -420, -380);
+
+		GameObject other = Newest("Respawn");
+		other.GetComponent<Gravitable>().isThrown = true;
+		planet.transform.position = new Vector3(1500, 1000, 0);
+		other.transform.position = new Vector3(1510, 1000, 0);
+		Host.Frame();
+		Assert.False(planet.GetComponent<Gravitable>().isThrown);
+		Assert.False(other.GetComponent<Gravitable>().isThrown);
 	}
 
 	[Fact]
@@ -452,6 +466,13 @@ public class Rules : Game
 		Endless(1);
 		Assert.Contains("Next score:\n1 " + mobileIntegration.playerName + "\n" + globals.finishTime + " days", Text);
 		Assert.Contains(Host.Screen, e => e.Texture == mobileIntegration.avatarUrl);
+
+		globals = Find<Globals>("globals");
+		globals.googleScores = (UnityScript.Lang.Array)JSONParser.JSONParse("[{\"score\":1,\"rank\":2,\"name\":\"A\",\"icon\":\"a\"},{\"score\":2,\"rank\":1,\"name\":\"B\",\"icon\":\"b\"}]");
+		globals.nextMax = 0;
+		globals.setNextScorer();
+		Host.Run(5);
+		Assert.Equal("Record!", globals.nextName);
 	}
 
 	[Fact]
@@ -502,6 +523,14 @@ public class Rules : Game
 		Assert.Matches("^[0-9]+\\. 15 Feb 2012$", Host.Screen.Last(e => e.Kind == "label").Text);
 		Assert.Contains(" Runner", Text);
 		Assert.Null(GameObject.Find("globals"));
+
+		PlayerPrefs.SetInt("1_best_level", 1);
+		PlayerPrefs.SetInt("1high_score_1", 999999);
+		EndedGame().finishTime = 2;
+		Host.LoadLevel("records");
+		Host.Run(0.5f);
+		Press("Textures/8_highscores_btn_endless");
+		Assert.Equal("1. 999999", Host.Screen.Last(e => e.Kind == "label").Text);
 		NoExceptions();
 	}
 }

@@ -182,12 +182,13 @@ namespace UnityEngine
 			task = Task.Run(async () => {
 				byte[] result;
 				try { result = await client.GetByteArrayAsync(url); }
-				catch (Exception) { result = new byte[0]; }
+				catch (Exception e) { result = new byte[0]; error = e.Message; }
 				body = result;
 			});
 		}
 
 		public bool isDone { get { return body != null; } }
+		public string error { get; private set; }
 
 		// a coroutine waiting on it: the answer comes within the frame (10 s at most)
 		internal bool Wait() { task.Wait(10000); return isDone; }
@@ -224,6 +225,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float PI = (float)Math.PI, Rad2Deg = 180f / PI;
+
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }

@@ -54,6 +54,7 @@ public class levelCamera : DefaultGUI
 
 		while (globalObject)
 		{
+			globalObject.active = false;
 			Destroy(globalObject);
 			globalObject = GameObject.Find("globals");
 		}
@@ -117,7 +118,7 @@ public class levelCamera : DefaultGUI
 	public override void CustomUpdate(){
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Escape)||Input.GetKey(KeyCode.Menu))
+			if (Input.GetKeyUp(KeyCode.Escape)||Input.GetKeyUp(KeyCode.Menu))
 			{
 				jumpScene("mode_menu");
 			}

@@ -56,7 +56,7 @@ public class optionsCamera : MonoBehaviour
 		
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			if (Input.GetKey(KeyCode.Escape)||Input.GetKey(KeyCode.Menu))
+			if (Input.GetKeyUp(KeyCode.Escape)||Input.GetKeyUp(KeyCode.Menu))
 			{
 				Application.LoadLevel("main");
 			}

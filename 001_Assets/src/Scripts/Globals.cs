@@ -294,12 +294,9 @@ public class Globals : DefaultGUI {
     if(!END_GAME && (int)Time.timeSinceLevelLoad != lastSecond && finishTime < 1) {
       lastSecond = (int)Time.timeSinceLevelLoad;
       if(finishTime < 1) {
-        if(lastSecond % planetFreq == 0) {
-          createPlanet();
-
-          if(lastSecond % cometFreq == 0) createComet();
-          if(lastSecond % holeFreq  == 0) createHole();
-        }
+        if(lastSecond % planetFreq == 0) createPlanet();
+        if(lastSecond % cometFreq == 0) createComet();
+        if(lastSecond % holeFreq  == 0) createHole();
       }
 
       if(endTime > 0 && startTime+lastSecond/timeMultiplierLevels >= endTime && levelScript != null) {
@@ -336,7 +333,7 @@ public class Globals : DefaultGUI {
       if(displayTime + acumulatedTime > 35600)
         startShowLogro(Logros.jugar_100anys_totals);
 
-      if(mobileIntegration.isLoggedGames() && displayTime > nextMax) {
+      if(mobileIntegration.isLoggedGames() && nextMax > 0 && displayTime > nextMax) {
         setNextScorer();
       }
     }
@@ -362,10 +359,10 @@ public class Globals : DefaultGUI {
 
     if(Application.platform == RuntimePlatform.Android){
       // 处理android返回键
-      if (Input.GetKey (KeyCode.Escape)){
+      if (Input.GetKeyUp (KeyCode.Escape)){
         jumpScene("mode_menu");
         Destroy (GameObject.FindGameObjectWithTag("level"));
-      }else if(Input.GetKey (KeyCode.Menu)) {
+      }else if(Input.GetKeyUp (KeyCode.Menu)) {
         PAUSE = !PAUSE;
         Time.timeScale = (Time.timeScale + 1) % 2;
       }
@@ -472,7 +469,7 @@ public class Globals : DefaultGUI {
     planet.transform.position = new Vector3(posX, posY, 0);
 
     Vector3 v = new Vector3(targetX, targetY,0) - planet.transform.position;
-    planet.transform.LookAt(v);
+    planet.transform.LookAt(new Vector3(targetX, targetY, 0));
     planet.rigidbody.velocity = v.normalized * 1000;
   }
 

@@ -183,7 +183,7 @@ public class DefaultGUI : MonoBehaviour
     public virtual void startShowLogro(string code)
     {
         bool logroActivado = Logros.setLogro(code);
-        if (logroActivado == true && typeof(mobileIntegration) == null)
+        if (logroActivado == true)
         {
             logroMessageText = "New achievement:\n" + Logros.definitions[code + "_name"];
             show_logro = true;

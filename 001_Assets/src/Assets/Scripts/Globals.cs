@@ -191,7 +191,7 @@ public class Gravitable : MonoBehaviour
                                 UnityEngine.Object.Destroy((UnityEngine.Object) ((Component) this).gameObject);
                             }
 
-                            this.totalGravity = ((Component) this).rigidbody.mass * gameObjectArray[index2].rigidbody.mass *
+                            this.totalGravity += ((Component) this).rigidbody.mass * gameObjectArray[index2].rigidbody.mass *
                                 this.sunScript.G / Mathf.Pow(this.parcialGravity.magnitude, 2f) *
                                 this.parcialGravity.normalized;
                         }
@@ -237,7 +237,7 @@ public class Gravitable : MonoBehaviour
 
     public virtual void movePlanet(Transform p)
     {
-        this.isThrown = false;
+        ((Gravitable) ((Component) p).GetComponent(typeof (Gravitable))).isThrown = false;
         float num1;
         float num2;
         int num3;

@@ -94,7 +94,7 @@ public class PreInitCamera : DefaultGUI {
 	
 	private float despArrow;
 	private int dirArrow;
-	private float maxArrow = Screen.width*0.02f;
+	private float maxArrow;
 	
 	[NonSerialized]
 	private static bool fistTime = true;
@@ -120,7 +120,7 @@ public class PreInitCamera : DefaultGUI {
 		}
 		GameObject[] arr_lvl = GameObject.FindGameObjectsWithTag("level");
 		foreach (GameObject oD in arr_lvl) Destroy(oD);
-		campaign = GameObject.Find("campaign") as GameObject;
+		campaign = arr_campaign[0] as GameObject;
 		campaignScript = (Campaign) campaign.GetComponent(typeof(Campaign));
 		DontDestroyOnLoad(campaign);
 		GameObject glb = GameObject.Find("globals") as GameObject;
@@ -217,6 +217,7 @@ public class PreInitCamera : DefaultGUI {
 		
 		rect_intro = new Rect (10*tmp, Screen.height-10*tmp-tmp*tex_intro.height, tmp*tex_intro.width, tmp*tex_intro.height);
 		
+		maxArrow = Screen.width*0.02f;
 		arrow1_basex = (int)(Screen.width / 2 + 60 * sProp + (sProp * this.tex_arrow1.width));
 		rect_arrow1 = new Rect (arrow1_basex, Screen.height/2 - (sProp * 70), sProp * this.tex_arrow1.width, sProp * this.tex_arrow1.height);
 		arrow2_basex = (int)(Screen.width / 2 - (75 * sProp));
@@ -476,6 +477,8 @@ public class PreInitCamera : DefaultGUI {
 				mobileIntegration.signOutGames();
 				PlayerPrefs.SetString("player_name", String.Empty);
 				PlayerPrefs.SetString("player_image", String.Empty);
+				player_name = String.Empty;
+				playerAvatar = null;
 			}
 		}
 	}
@@ -620,7 +623,7 @@ public class PreInitCamera : DefaultGUI {
 		
 		string serverOutput = Encoding.UTF8.GetString(www.bytes);
 		Hashtable result = (Hashtable)JSONParse.JSONParse(serverOutput);
-		if (result["codigo"].ToString() == "1") {
+		if (result != null && result["codigo"] + String.Empty == "1") {
 			PreInitCamera.id_banner = result["id_banner"].ToString();
 			PreInitCamera.titulo = result["titulo"].ToString();
 			PreInitCamera.descripcion = result["descripcion"].ToString();
@@ -639,6 +642,7 @@ public class PreInitCamera : DefaultGUI {
 		WWW www = new WWW ("http://promo.example/images/banners/banner"+PreInitCamera.id_banner+".png");
 		
 		while (!www.isDone) yield return www;
+		if (www.error != null) yield break;
 		this.txtBanner = www.texture;
 
 		float w = Screen.width * 0.4f;

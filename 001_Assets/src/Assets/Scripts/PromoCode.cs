@@ -76,7 +76,7 @@ public class PromoCode : DefaultGUI
 	public override void Update()
 	{
 		if(Application.platform == RuntimePlatform.Android)
-			if(Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Home))
+			if(Input.GetKeyUp(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Home))
 				jumpScene("pre_main");
 	}
 

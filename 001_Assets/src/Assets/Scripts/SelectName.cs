@@ -72,7 +72,7 @@ public class SelectName : DefaultGUI
 	public override void Update()
 	{
 		if(Application.platform == RuntimePlatform.Android)
-			if(Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Home))
+			if(Input.GetKeyUp(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Home))
 			{
 				jumpScene("pre_main");
 				return;

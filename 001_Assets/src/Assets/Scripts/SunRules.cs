@@ -340,7 +340,7 @@ public virtual void updateEarth(){ // earth moving around the sun
 
 
 		earthAngle+= earthSpeed;
-		earthAngle%=360;
+		earthAngle%=2*Mathf.PI;
 
 
 		//earth pos
@@ -374,8 +374,7 @@ public virtual void updateItems(){
 		rotation.x=x;
 		shield.transform.rotation=rotation;
 		x = -earthAngle;
-		rotation = shield.transform.rotation;
-		rotation.y=x;
+		rotation = Quaternion.AngleAxis(x*Mathf.Rad2Deg, new Vector3(0,1,0));
 		shield.transform.rotation=rotation;
 
 		x=0;

@@ -58,7 +58,7 @@ public class Trailer : DefaultGUI {
 		if(state_music && !musicObj.audio.isPlaying)
 			musicObj.audio.Play();
 		
-		if(currentvideo==0){	//primer nivell, 1a narrativa
+		if(currentvideo>=0){	//primer nivell, 1a narrativa
 				
 			current_alphas = new float[images1.Length];
 			for (int i = 0; i < images1.Length; i++){

@@ -43,7 +43,6 @@ public class LevelEnd : DefaultGUI
 	public LevelEnd ()
 	{
 		labelBodyX = 10;
-	    labelBodyY = Screen.height - 200;
 	    labelBodyW = 350;
 	    labelBodyH = 200;
 	    labelBodyF = 21;
@@ -186,7 +185,7 @@ public class LevelEnd : DefaultGUI
 		Functions.showLabel(labelBodyX , labelBodyY+6*labelBodyH, labelBodyW, 	labelBodyH, labelBodyF*1.5f, msg_total, Color.yellow);   
 		
 		if(Application.platform == RuntimePlatform.Android){
-            if (Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu)) {
+            if (Input.GetKeyUp(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Menu)) {
 				jumpScene("main");
             }
         }

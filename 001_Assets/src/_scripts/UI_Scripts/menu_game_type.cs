@@ -153,7 +153,7 @@ public class MenuGameType : DefaultGUI
 		}
 		
 		 if(Application.platform == RuntimePlatform.Android){
-            if (Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu)) {
+            if (Input.GetKeyUp(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Menu)) {
 				jumpScene("pre_main");
             }
         }

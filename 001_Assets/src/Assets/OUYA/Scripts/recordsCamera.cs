@@ -35,6 +35,8 @@ public class recordsCamera : DefaultGUI
 	private string 										player_name				= 		string.Empty;
 	private bool										afterSubmission;
 	private int											personalPosition;
+	private int											personalPosition1;
+	private int											personalPosition2;
 
 	private Vector2 									scrollPosition;
 	private float										scrollStart;
@@ -191,11 +193,13 @@ public class recordsCamera : DefaultGUI
 			{
 				topResponse_aux = topResponse2;
 				bestScore = bestScore2; 
+				personalPosition = personalPosition2;
 			}
 			else   
 			{
 				topResponse_aux = topResponse1;
 				bestScore = bestScore1;
+				personalPosition = personalPosition1;
 			}
 		 	
 			 if ((view_campaign && loadedFromServer2) || (!view_campaign && loadedFromServer1))
@@ -216,7 +220,7 @@ public class recordsCamera : DefaultGUI
 
 						GUILayout.EndScrollView();
 
-						if (afterSubmission) 
+						if (afterSubmission && personalPosition > 0) 
 						{
 							string positionText = personalPosition + ". "  + bestScore;
 							Functions.showLabel(Screen.width / 2 - 300 * sProp, 580 * sProp, 560 * sProp, 80 * sProp, 30, positionText);
@@ -249,7 +253,7 @@ public class recordsCamera : DefaultGUI
 		
 		
 		if (Application.platform == RuntimePlatform.Android) 
-		if (Input.GetKey(KeyCode.Escape) || Input.GetKey(KeyCode.Menu))
+		if (Input.GetKeyUp(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Menu))
 		{
 			jumpScene("pre_main");
 			return;
@@ -297,8 +301,8 @@ public class recordsCamera : DefaultGUI
 		else 
 		{
 			topResponse1 = (JSONParse.JSONParse(message) as UnityScript.Lang.Array);
-			state = VIEW_RECORDS;
 		}
+		state = VIEW_RECORDS;
 		loadedFromServer1 = true;
 	}
 	
@@ -339,7 +343,7 @@ public class recordsCamera : DefaultGUI
 		yield return www_send_e;
 		
 		if(System.Text.Encoding.UTF8.GetString(www_send_e.bytes) != string.Empty)
-			personalPosition = int.Parse(System.Text.Encoding.UTF8.GetString(www_send_e.bytes));
+			int.TryParse(System.Text.Encoding.UTF8.GetString(www_send_e.bytes), out personalPosition1);
 	
 		int b_end = 0;
 		
@@ -379,10 +383,8 @@ public class recordsCamera : DefaultGUI
 												"&type=" + WWW.EscapeURL(campaign.LEVEL + string.Empty) + "&check=" + md5);
 		yield return www_send_a;
 		
-		if(System.Text.Encoding.UTF8.GetString(www_send_a.bytes) != string.Empty)
-			personalPosition = int.Parse(System.Text.Encoding.UTF8.GetString(www_send_a.bytes));
-		
-		PlayerPrefs.SetInt(campaign.LEVEL + "_last_send_score", time);
+		if(int.TryParse(System.Text.Encoding.UTF8.GetString(www_send_a.bytes), out personalPosition2))
+			PlayerPrefs.SetInt(campaign.LEVEL + "_last_send_score", time);
 		
 		if(loadedFromServer2) StartCoroutine(loadRecordsCampaign());
 		

@@ -64,7 +64,7 @@ public class Tutorial : MonoBehaviour
 
 	private float labelBodyX = 10f;
 
-	private float labelBodyY = (float)Screen.height - 200f;
+	private float labelBodyY;
 
 	private float labelBodyW = 350f;
 
