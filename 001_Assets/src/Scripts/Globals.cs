@@ -319,18 +319,18 @@ public class Globals : DefaultGUI {
       }
 
       // LOGROS
-      if(displayTime > 356)
+      if(displayTime > 366)
         startShowLogro(Logros.jugar_1any);
-      if(displayTime > 712)
+      if(displayTime > 732)
         startShowLogro(Logros.jugar_2anys);
 
-      if(displayTime + acumulatedTime > 356)
+      if(displayTime + acumulatedTime > 366)
         startShowLogro(Logros.jugar_1any_total);
-      if(displayTime + acumulatedTime > 1780)
+      if(displayTime + acumulatedTime > 1830)
         startShowLogro(Logros.jugar_5anys_totals);
-      if(displayTime + acumulatedTime > 3560)
+      if(displayTime + acumulatedTime > 3660)
         startShowLogro(Logros.jugar_10anys_totals);
-      if(displayTime + acumulatedTime > 35600)
+      if(displayTime + acumulatedTime > 36600)
         startShowLogro(Logros.jugar_100anys_totals);
 
       if(mobileIntegration.isLoggedGames() && nextMax > 0 && displayTime > nextMax) {
