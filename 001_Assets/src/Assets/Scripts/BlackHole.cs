@@ -13,6 +13,6 @@ public class BlackHole : MonoBehaviour
     {
         this.collisions += 1;
         if (this.collisions >= BlackHole.MAX_COLLISIONS)
-            UnityEngine.Object.Destroy((UnityEngine.Object) ((Component) this).gameObject);
+            Destroy(this.gameObject);
     }
 }

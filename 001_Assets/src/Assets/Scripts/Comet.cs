@@ -17,15 +17,15 @@ public class Comet : MonoBehaviour
 
     public virtual void Update()
     {
-        Vector3 position = ((Component) this).transform.position;
+        Vector3 position = this.transform.position;
         if (this.sunScript != null &&
             (this.sun.transform.position - position).magnitude <
-            this.sun.transform.localScale.x / 2 + ((Component) this).transform.localScale.x / 2)
+            this.sun.transform.localScale.x / 2 + this.transform.localScale.x / 2)
         {
-            this.sunScript.shrink(((Component) this).rigidbody.mass, ((Component) this).transform.localScale / 2f);
-            UnityEngine.Object.Destroy((UnityEngine.Object) ((Component) this).gameObject);
+            this.sunScript.shrink(this.rigidbody.mass, this.transform.localScale / 2f);
+            Destroy(this.gameObject);
         }
         else if (Mathf.Abs(position.x) > 2200 || Mathf.Abs(position.y) > 1500)
-            UnityEngine.Object.Destroy((UnityEngine.Object) ((Component) this).gameObject);
+            Destroy(this.gameObject);
     }
 }

@@ -23,18 +23,18 @@ public class Level : MonoBehaviour
     private GameObject globals;
 
     [NonSerialized]
-    public static Array comic = new Array((object) new Array(), (object) new Array(), (object) new Array(),
-        (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(),
-        (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array());
+    public static Array comic = new Array(new Array(), new Array(), new Array(),
+        new Array(), new Array(), new Array(), new Array(), new Array(),
+        new Array(), new Array(), new Array(), new Array(), new Array());
 
     [NonSerialized]
-    public static Array comic_rect = new Array((object) new Array(), (object) new Array(), (object) new Array(),
-        (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(),
-        (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array());
+    public static Array comic_rect = new Array(new Array(), new Array(), new Array(),
+        new Array(), new Array(), new Array(), new Array(), new Array(),
+        new Array(), new Array(), new Array(), new Array(), new Array());
 
     public virtual void Start()
     {
-        Object.DontDestroyOnLoad((Object) ((Component) ((Component) this).transform).gameObject);
+        Object.DontDestroyOnLoad(this.transform.gameObject);
         object comicImages = Level.comic[this.LEVEL];
         if (!(comicImages is Texture[]))
             comicImages = RuntimeServices.Coerce(comicImages, typeof (Texture[]));
