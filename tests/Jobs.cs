@@ -91,7 +91,7 @@ public class Jobs : Game
 	public void CrossPromotionShowsABannerOnTheThirdStart()
 	{
 		PlayerPrefs.SetInt("NumExecutions", 2);
-		typeof(PreInitCamera).GetField("fistTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
+		typeof(PreInitCamera).GetField("firstTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, true);
 		Start("pre_main");
 		WaitFor(() => Button("Buttons/1_home_ok_btn") != null, 5);
 		Assert.Equal(3, PlayerPrefs.GetInt("NumExecutions"));

@@ -127,13 +127,13 @@ public class Rules : Game
 	[Fact]
 	public void CrossPromotionBannerIsShownOnceAndNotOnEarlyStarts()
 	{
-		var fistTime = typeof(PreInitCamera).GetField("fistTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-		fistTime.SetValue(null, true);
+		var firstTime = typeof(PreInitCamera).GetField("firstTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		firstTime.SetValue(null, true);
 		PlayerPrefs.SetInt("NumExecutions", 1);
 		Start("pre_main");
 		Host.Run(1);
 		Assert.Null(Button("Buttons/1_home_no_btn"));
-		fistTime.SetValue(null, true);
+		firstTime.SetValue(null, true);
 		PlayerPrefs.SetInt("CrossPromoShown7", 1);
 		PlayerPrefs.SetInt("CrossPromoShown9", 1);
 		Start("pre_main");
@@ -141,7 +141,7 @@ public class Rules : Game
 		Assert.Null(Button("Buttons/1_home_no_btn"));
 		PlayerPrefs.SetInt("CrossPromoShown7", 0);
 		PlayerPrefs.SetInt("CrossPromoShown9", 0);
-		fistTime.SetValue(null, true);
+		firstTime.SetValue(null, true);
 		Start("pre_main");
 		WaitFor(() => Button("Buttons/1_home_no_btn") != null, 5);
 		Assert.Equal(1, PlayerPrefs.GetInt("CrossPromoShown7") + PlayerPrefs.GetInt("CrossPromoShown9"));

@@ -55,10 +55,10 @@ public class Entrance : DefaultGUI
 		
 		float alto = Screen.height;
 		float ancho = alto * logo.width / logo.height;
-		float altura = (ancho - Screen.width) / 2;
+		float margen = (ancho - Screen.width) / 2;
 		
 		
-		rect_full = new Rect( -altura , 0 , ancho , alto);
+		rect_full = new Rect( -margen , 0 , ancho , alto);
 		ancho = Screen.height * splash.width / splash.height;
 		
 		rect_full_2 = new Rect( -(ancho - Screen.width) / 2 , 0 , ancho , Screen.height)  ;

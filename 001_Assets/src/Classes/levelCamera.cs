@@ -141,7 +141,7 @@ public class levelCamera : DefaultGUI
 		for(int i = 1; i<=12; i++)
 		{
 			
-			var ii = ""+i;
+			var label = ""+i;
 			
 			
 			blocked = true;
@@ -173,10 +173,10 @@ public class levelCamera : DefaultGUI
 					levelScript.LEVEL = i;
 					
 					levelScript.endTime = 0;
-					for(int heal = 0; heal < i; heal++)
+					for(int month = 0; month < i; month++)
 					{
 						levelScript.startTime = levelScript.endTime;
-						levelScript.endTime += Globals.monthDays[heal];
+						levelScript.endTime += Globals.monthDays[month];
 					}
 					
 					if (Statics.IS_LITE && levelScript.LEVEL > 2) startBuyPro(string.Empty);
@@ -200,21 +200,21 @@ public class levelCamera : DefaultGUI
 			
 			if (cleared)
 			{
-				Functions.showLabel(xbutt,ybutt,xbutton,ybutton,40,ii,new Color(1,0.647059f,0));
+				Functions.showLabel(xbutt,ybutt,xbutton,ybutton,40,label,new Color(1,0.647059f,0));
 				
 				menuStyle.normal.background = (Texture2D)tex_tick;
 				GUI.Button (new Rect (xbutt, ybutt, xbutton, ybutton), string.Empty, menuStyle);
 			}
 			else if (blocked)
 			{
-				Functions.showLabel(xbutt,ybutt,xbutton,ybutton,40,ii);
+				Functions.showLabel(xbutt,ybutt,xbutton,ybutton,40,label);
 				
 				menuStyle.normal.background = (Texture2D)tex_lock;
 				if (GUI.Button (new Rect (xbutt, ybutt, xbutton, ybutton), string.Empty, menuStyle)) if (state_fx) AudioSource.PlayClipAtPoint(blockedClip,transform.position);
 			}
 			else
 			{
-				Functions.showLabel(xbutt,ybutt,xbutton,ybutton,40,ii);
+				Functions.showLabel(xbutt,ybutt,xbutton,ybutton,40,label);
 			}
 		}
 		

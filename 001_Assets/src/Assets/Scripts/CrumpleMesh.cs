@@ -21,15 +21,15 @@ public class CrumpleMesh : MonoBehaviour
             baseVertices = mesh.vertices;
 
         Vector3[] vertices = new Vector3[baseVertices.Length];
-        float time = Time.time * speed + 0.1365143f;
-        float deltaTime = Time.time * speed + 1.21688f;
-        float invTime = Time.time * speed + 2.5564f;
+        float timeX = Time.time * speed + 0.1365143f;
+        float timeY = Time.time * speed + 1.21688f;
+        float timeZ = Time.time * speed + 2.5564f;
         for (var i = 0; i < vertices.Length; i++)
         {
             Vector3 vertex = baseVertices[i];
-            vertex.x += noise.Noise(time + vertex.x, time + vertex.y, time + vertex.z) * scale;
-            vertex.y += noise.Noise(deltaTime + vertex.x, deltaTime + vertex.y, deltaTime + vertex.z) * scale;
-            vertex.z += noise.Noise(invTime + vertex.x, invTime + vertex.y, invTime + vertex.z) * scale;
+            vertex.x += noise.Noise(timeX + vertex.x, timeX + vertex.y, timeX + vertex.z) * scale;
+            vertex.y += noise.Noise(timeY + vertex.x, timeY + vertex.y, timeY + vertex.z) * scale;
+            vertex.z += noise.Noise(timeZ + vertex.x, timeZ + vertex.y, timeZ + vertex.z) * scale;
 
             vertices[i] = vertex;
         }

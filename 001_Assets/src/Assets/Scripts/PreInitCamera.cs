@@ -97,7 +97,7 @@ public class PreInitCamera : DefaultGUI {
 	private float maxArrow;
 	
 	[NonSerialized]
-	private static bool fistTime = true;
+	private static bool firstTime = true;
 	
 	private bool show_promo;	
 	[NonSerialized]
@@ -223,14 +223,14 @@ public class PreInitCamera : DefaultGUI {
 		arrow2_basex = (int)(Screen.width / 2 - (75 * sProp));
 		rect_arrow2 = new Rect (arrow2_basex, Screen.height/2 - (sProp * 70), sProp * this.tex_arrow2.width, sProp * this.tex_arrow2.height);
 		
-		if (PreInitCamera.fistTime) {
+		if (PreInitCamera.firstTime) {
 			int num = PlayerPrefs.GetInt("NumExecutions", 0);
 			num++;
 			PlayerPrefs.SetInt("NumExecutions", num);
 			PlayerPrefs.Save();
 			if (num > 2) StartCoroutine(GetCrossPromotion());
 
-			PreInitCamera.fistTime = false;
+			PreInitCamera.firstTime = false;
 		}
 		
 		mobileIntegration.showAd();

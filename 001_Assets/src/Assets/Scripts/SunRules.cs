@@ -27,7 +27,7 @@ public class SunRules : MonoBehaviour {
 
 	private Vector3 dist = new Vector3(0,0,0);
 	private Item itemScript;
-	private ParticleEmitter electricityEmiter;
+	private ParticleEmitter electricityEmitter;
 	private GameObject earth;
 	private GameObject shield;
 	private GameObject fusrodah;
@@ -73,7 +73,7 @@ public class SunRules : MonoBehaviour {
 		burgerClip=Resources.Load("audio/burger", typeof(AudioClip)) as AudioClip;
 		iceClip=Resources.Load("audio/ice", typeof(AudioClip)) as AudioClip;
 		sunShakeScript = transform.gameObject.GetComponent<CrumpleMesh>();
-		electricityEmiter = transform.Find("electricity").particleEmitter;
+		electricityEmitter = transform.Find("electricity").particleEmitter;
 		earth=transform.Find("Earth").gameObject;
 		shield=transform.Find("shield_orb").gameObject;
 		fusrodah = transform.Find("fusrodah").gameObject;
@@ -142,7 +142,7 @@ public class SunRules : MonoBehaviour {
 					this.isSuperNovaTotal =true;   
 					renderer.enabled = false;
 					light.enabled = false; 
-					electricityEmiter.emit=false;
+					electricityEmitter.emit=false;
 					if (globals != null) { 
 						globals.END_GAME = true;
 
@@ -209,13 +209,13 @@ public class SunRules : MonoBehaviour {
 				if (globals != null) globals.finishTime = (int)Time.timeSinceLevelLoad;
 			}
 
-			if ((sizeTarget.x/maxSize) >= 0.85f && !electricityEmiter.emit) {
-				electricityEmiter.emit = true;
+			if ((sizeTarget.x/maxSize) >= 0.85f && !electricityEmitter.emit) {
+				electricityEmitter.emit = true;
 				if(globals.state_fx) 
 					AudioSource.PlayClipAtPoint(screamClip, transform.position);	
 			}
 			else if ((sizeTarget.x/maxSize) < 0.85f)
-				electricityEmiter.emit = false;
+				electricityEmitter.emit = false;
 
 
 			// destroy items if sun near
@@ -301,7 +301,7 @@ public virtual void createExplosion(){
 
 	if(globals.state_fx) 
 		AudioSource.PlayClipAtPoint(bombClip, transform.position);
-	GameObject expl = (GameObject)Instantiate(explPrefab, transform.position, Quaternion.identity);
+	Instantiate(explPrefab, transform.position, Quaternion.identity);
 }
 
 public virtual void explosionShake(){
@@ -345,19 +345,19 @@ public virtual void updateEarth(){ // earth moving around the sun
 
 		//earth pos
 		float x = transform.position.y;
-		Vector3 inity  = earth.transform.position;
-		inity.y = x;
-		earth.transform.position=inity;
+		Vector3 earthPosition  = earth.transform.position;
+		earthPosition.y = x;
+		earth.transform.position=earthPosition;
 
 		x =transform.position.x+ Mathf.Cos(earthAngle)*(transform.localScale.x+35);
-		inity  = earth.transform.position;
-		inity.x = x;
-		earth.transform.position=inity;
+		earthPosition  = earth.transform.position;
+		earthPosition.x = x;
+		earth.transform.position=earthPosition;
 
 		x =transform.position.z+ Mathf.Sin(earthAngle)*(transform.localScale.x+35);
-		inity  = earth.transform.position;
-		inity.z = x;
-		earth.transform.position=inity;			
+		earthPosition  = earth.transform.position;
+		earthPosition.z = x;
+		earth.transform.position=earthPosition;			
 
 		earth.light.range=transform.localScale.x*earth.transform.localScale.x+20;
 
@@ -388,34 +388,34 @@ public virtual void updateItems(){
 
 public virtual void fusrodahDestruction(){
 
-	GameObject[] items = GameObject.FindGameObjectsWithTag("Respawn");
+	GameObject[] planets = GameObject.FindGameObjectsWithTag("Respawn");
 	int destroyed=0;
 
 	Vector3 dist = new Vector3(0,0,0);
 	
-	if(items.Length>0){
+	if(planets.Length>0){
 
 
-		for (int iitem=0; iitem < items.Length; ++iitem){
-		    GameObject current_item = items[iitem];
+		for (int i=0; i < planets.Length; ++i){
+		    GameObject planet = planets[i];
 
-			Gravitable itemScript3 = current_item.GetComponent<Gravitable>(); 
+			Gravitable planetScript = planet.GetComponent<Gravitable>(); 
 
 			// distancia del fusrodah
-			dist.x = current_item.transform.position.x-transform.position.x;
-			dist.y = current_item.transform.position.y-transform.position.y;
+			dist.x = planet.transform.position.x-transform.position.x;
+			dist.y = planet.transform.position.y-transform.position.y;
 			dist.z = 0;
 			
 	
-			if(dist.magnitude-current_item.transform.localScale.x/2 < fusrodahMagnitude*(fusrodahTime/fusrodahMaxTime)){					
+			if(dist.magnitude-planet.transform.localScale.x/2 < fusrodahMagnitude*(fusrodahTime/fusrodahMaxTime)){					
 			
 
-				itemScript3.createExplosion(current_item.transform.position);
+				planetScript.createExplosion(planet.transform.position);
 
 				if(destroyed%2==0)
-					DestroyObject(current_item.gameObject);
+					DestroyObject(planet.gameObject);
 				else
-					itemScript3.movePlanet(current_item.transform);
+					planetScript.movePlanet(planet.transform);
 
 				destroyed++;
 			

@@ -334,11 +334,11 @@ public class recordsCamera : DefaultGUI
 		mobileIntegration.setRecordMobile (campaign.LEVEL, 1, time);
 		
 		byte[] encoded = System.Text.Encoding.UTF8.GetBytes(name + time + campaign.LEVEL + Statics.secret_key);
-   		string md5 =  System.Convert.ToBase64String(encoded);
+   		string check =  System.Convert.ToBase64String(encoded);
 		
 		www_send_e = new WWW(Statics.url + "new_record.php?name=" + WWW.EscapeURL(name) + 
 												"&time=" + WWW.EscapeURL((time + string.Empty)) +
-												"&type=" + WWW.EscapeURL(campaign.LEVEL + string.Empty) + "&check=" + md5);
+												"&type=" + WWW.EscapeURL(campaign.LEVEL + string.Empty) + "&check=" + check);
 
 		yield return www_send_e;
 		
@@ -375,12 +375,12 @@ public class recordsCamera : DefaultGUI
 	{	
 		mobileIntegration.setRecordMobile (campaign.LEVEL, 2, time);
 		
-		byte[] encoded2 = System.Text.Encoding.UTF8.GetBytes(name + time + campaign.LEVEL + Statics.secret_key);
-   		string md5 =  System.Convert.ToBase64String(encoded2);
+		byte[] encoded = System.Text.Encoding.UTF8.GetBytes(name + time + campaign.LEVEL + Statics.secret_key);
+   		string check =  System.Convert.ToBase64String(encoded);
 		
 		www_send_a = new WWW(Statics.url + "new_record_campaign.php?name=" + WWW.EscapeURL(name) + 
 												"&score=" + WWW.EscapeURL((time + string.Empty)) +
-												"&type=" + WWW.EscapeURL(campaign.LEVEL + string.Empty) + "&check=" + md5);
+												"&type=" + WWW.EscapeURL(campaign.LEVEL + string.Empty) + "&check=" + check);
 		yield return www_send_a;
 		
 		if(int.TryParse(System.Text.Encoding.UTF8.GetString(www_send_a.bytes), out personalPosition2))
