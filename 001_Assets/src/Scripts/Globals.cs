@@ -227,10 +227,10 @@ public class Globals : DefaultGUI {
 
     if(mobileIntegration.isLoggedGames()) {
       string scores = mobileIntegration.getLeaderboardMetaDataFriendsGame();
-      JS.Array lawea = JSONParse.JSONParse(scores)as JS.Array;
+      JS.Array leaderboards = JSONParse.JSONParse(scores)as JS.Array;
       j = 0;
-      for(; j < lawea.length; j++ ) {
-        Hashtable ht = (Hashtable)lawea[j];
+      for(; j < leaderboards.length; j++ ) {
+        Hashtable ht = (Hashtable)leaderboards[j];
         if(Equals(ht["id"], mobileIntegration.LEADERBOARD_ID_WARRIOR_ENDLESS)) {
           if(!(ht["scores"] is JS.Array)) {
             googleScores = new JS.Array();
@@ -289,7 +289,7 @@ public class Globals : DefaultGUI {
 
     moveSun();
 
-    displayTime = int.Parse(lastSecond/timeMultiplierLevels + "") + startTime;
+    displayTime = lastSecond/timeMultiplierLevels + startTime;
 
     if(!END_GAME && (int)Time.timeSinceLevelLoad != lastSecond && finishTime < 1) {
       lastSecond = (int)Time.timeSinceLevelLoad;
@@ -306,7 +306,7 @@ public class Globals : DefaultGUI {
         PlayerPrefs.SetFloat("play_acumulatedTime", acumulatedTime+displayTime);
       }
 
-      // Creacion de items (solo si estamos en el juego de la campaÃ±a)
+      // Creacion de items (solo si estamos en el juego de la campaña)
       if(levelScript!=null) {
         checkItemsCreation();
       }
@@ -410,7 +410,7 @@ public class Globals : DefaultGUI {
     return away;
   }
 
-  // Creacion de planetas de la campaÃ±a
+  // Creacion de planetas de la campaña
   public virtual void createPlanet () {
     float posX= 0, posY=0;
 
@@ -445,7 +445,7 @@ public class Globals : DefaultGUI {
     planet.light.range = scale + 20;
   }
 
-  // Creacion de cometas de la campaÃ±a
+  // Creacion de cometas de la campaña
   public virtual void createComet () {
     float posX= 0, posY=0, targetX=0, targetY=0;
 
@@ -473,7 +473,7 @@ public class Globals : DefaultGUI {
     planet.rigidbody.velocity = v.normalized * 1000;
   }
 
-  // Creacion de agujeros de la campaÃ±a
+  // Creacion de agujeros de la campaña
   public virtual void createHole () {
     float posX= 0, posY=0;
     posX= Random.Range(-1800,1800);
@@ -492,22 +492,21 @@ public class Globals : DefaultGUI {
 
     level = levelScript.LEVEL;
     if(campaign.LEVEL == Campaign.GOOD) for(int i = 0; i <= level; i++) createPlanet();
-    if(campaign.LEVEL == Campaign.BAD) for(int i = 0; i <= int.Parse((13 - level)/2+""); i++) createPlanet();
+    if(campaign.LEVEL == Campaign.BAD) for(int i = 0; i <= (13 - level)/2; i++) createPlanet();
 
   }
 
   public virtual void checkItemsCreation() {
-    JS.Array tempMamaItems = levelScript.items[levelScript.LEVEL] as JS.Array;
-    if(lastSecond < tempMamaItems.length && tempMamaItems[lastSecond] != null) {
-      int tempInt = (int) tempMamaItems[lastSecond];
-      create_item(int.Parse("" + tempInt));
+    JS.Array levelItems = levelScript.items[levelScript.LEVEL] as JS.Array;
+    if(lastSecond < levelItems.length && levelItems[lastSecond] != null) {
+      create_item((int) levelItems[lastSecond]);
     }
 
-    JS.Array tempMamaHistory = levelScript.history[levelScript.LEVEL] as JS.Array;
-    if(lastSecond < tempMamaHistory.length && tempMamaHistory[lastSecond] != null) {
+    JS.Array levelHistory = levelScript.history[levelScript.LEVEL] as JS.Array;
+    if(lastSecond < levelHistory.length && levelHistory[lastSecond] != null) {
       showHistoryMessage = true;
       historyMessageEndTime = lastSecond + 4;
-      historyMessageText = tempMamaHistory[lastSecond] as string;
+      historyMessageText = levelHistory[lastSecond] as string;
     }else if(historyMessageEndTime > 0 && historyMessageEndTime < lastSecond){
       showHistoryMessage = false;
       historyMessageEndTime = -1;
@@ -546,10 +545,10 @@ public class Globals : DefaultGUI {
 
      if(sunScript != null) {
        if(sunScript.isSuperNova) {
-         Functions.showLabel(Screen.width/2 - wbut*0.3525f,-hbut*0.1f, wbut*0.75f, hbut*0.66f, 30, "Final Date: " + formatDate(int.Parse(finishTime/timeMultiplierLevels+"") + startTime),
+         Functions.showLabel(Screen.width/2 - wbut*0.3525f,-hbut*0.1f, wbut*0.75f, hbut*0.66f, 30, "Final Date: " + formatDate(finishTime/timeMultiplierLevels + startTime),
              Color.white, tex_history_back);
        }else {
-         float time = int.Parse(lastSecond/timeMultiplierLevels+"")+startTime;
+         float time = lastSecond/timeMultiplierLevels+startTime;
 
          GUI.DrawTexture(rect_time, tex_time, ScaleMode.StretchToFill, true);
 
@@ -642,7 +641,7 @@ public class Globals : DefaultGUI {
   }
 
   private bool end_level_loaded = false;
-  public virtual IEnumerator goToEnLevelDelay() {
+  public virtual IEnumerator goToEndLevelDelay() {
     end_level_loaded = true;
     yield return new WaitForSeconds(2);
     jumpScene("end_level");
@@ -658,7 +657,7 @@ public class Globals : DefaultGUI {
         if(!sunScript.isSuperNovaTotal) show_loser = true;
         else {
           if(levelScript.LEVEL > PlayerPrefs.GetInt(campaign.LEVEL+"_best_level", 0)) PlayerPrefs.SetInt(campaign.LEVEL+"_best_level", levelScript.LEVEL);
-         if(!end_level_loaded) StartCoroutine("goToEnLevelDelay");
+         if(!end_level_loaded) StartCoroutine("goToEndLevelDelay");
         }
       }
     }
@@ -726,41 +725,40 @@ public class Globals : DefaultGUI {
   private bool[] used_extra_items = new bool[6];
 
   public virtual void showExtraItemsPro() {
-    Globals g = this;
     if(campaign.LEVEL == Campaign.GOOD) {
       rect_item.x = 10*wProp;
       buttonstyle.normal.background = tex_item1 as Texture2D;
       if( !used_extra_items[1] && GUI.Button(rect_item, " ", buttonstyle)) {
         used_extra_items[1] = true;
-        g.create_item(1);
+        create_item(1);
       }
 
       rect_item.x += 60*wProp;
       buttonstyle.normal.background = tex_item2 as Texture2D;
       if( !used_extra_items[2] && GUI.Button(rect_item, " ", buttonstyle)) {
         used_extra_items[2] = true;
-        g.create_item(2);
+        create_item(2);
       }
 
       rect_item.x += 60*wProp;
       buttonstyle.normal.background = tex_item3 as Texture2D;
       if( !used_extra_items[3] &&  GUI.Button(rect_item, " ", buttonstyle)) {
         used_extra_items[3] = true;
-        g.create_item(3);
+        create_item(3);
       }
     }else if(campaign.LEVEL == Campaign.BAD) {
       rect_item.x = 10*wProp;
       buttonstyle.normal.background = tex_item4 as Texture2D;
       if( !used_extra_items[4] && GUI.Button(rect_item, " ", buttonstyle)) {
         used_extra_items[4] = true;
-        g.create_item(4);
+        create_item(4);
       }
 
       rect_item.x += 60*wProp;
       buttonstyle.normal.background = tex_item5 as Texture2D;
       if( !used_extra_items[5] && GUI.Button(rect_item, " ", buttonstyle)) {
         used_extra_items[5] = true;
-        g.create_item(5);
+        create_item(5);
       }
     }
   }
