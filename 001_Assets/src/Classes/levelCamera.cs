@@ -77,8 +77,8 @@ public class levelCamera : DefaultGUI
 		
 		
 		
-		if (campaign.LEVEL == 1) background = (Texture)Resources.Load("Textures/3_warrior");
-		else if (campaign.LEVEL == 2) background = (Texture)Resources.Load("Textures/3_wizard");
+		if (campaign.LEVEL == Campaign.GOOD) background = (Texture)Resources.Load("Textures/3_warrior");
+		else if (campaign.LEVEL == Campaign.BAD) background = (Texture)Resources.Load("Textures/3_wizard");
 		
 		tex_clear = (Texture)Resources.Load("Buttons/3_2_select_next_level_bg");
 		tex_block = (Texture)Resources.Load("Buttons/3_2_select_level_lock_bg");

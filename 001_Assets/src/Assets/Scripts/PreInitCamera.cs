@@ -355,7 +355,7 @@ public class PreInitCamera : DefaultGUI {
 		if (GUI.Button(new Rect(Screen.width *0.1f, Screen.height*0.33f, w, h), String.Empty, menuStyle)) {
 			if (state_fx) AudioSource.PlayClipAtPoint(this.clickClip, transform.position);
 			Time.timeScale = 1;
-			campaignScript.LEVEL = 1;
+			campaignScript.LEVEL = Campaign.GOOD;
 			if (PlayerPrefs.GetString("player_name", String.Empty) == String.Empty)
 				jumpScene("select_name");
 			else
@@ -364,7 +364,7 @@ public class PreInitCamera : DefaultGUI {
 		if (GUI.Button(new Rect(Screen.width *0.5f, Screen.height*  0.33f, w, h), String.Empty, menuStyle)) {
 			if (state_fx) AudioSource.PlayClipAtPoint(this.clickClip, transform.position);
 			Time.timeScale = 1;
-			campaignScript.LEVEL = 2;
+			campaignScript.LEVEL = Campaign.BAD;
 			if (PlayerPrefs.GetString("player_name", String.Empty) == String.Empty)
 				jumpScene("select_name");
 			else

@@ -166,8 +166,8 @@ public class LevelEnd : DefaultGUI
 		if (GUI.Button(new Rect ( xbut+wbut*1.1f, ybut, wbut, hbut ),"", menuStyle))
 		{
 			if(state_fx)AudioSource.PlayClipAtPoint(clickClip, transform.position);
-			if(campaign.LEVEL == 1) jumpScene("test");
-			else if(campaign.LEVEL == 2) jumpScene("play_kill");
+			if(campaign.LEVEL == Campaign.GOOD) jumpScene("test");
+			else if(campaign.LEVEL == Campaign.BAD) jumpScene("play_kill");
 		}
 		
 		menuStyle.normal.background = (Texture2D)tex_next;

@@ -111,8 +111,8 @@ public class MenuGameType : DefaultGUI
 		{
 			if(state_fx)AudioSource.PlayClipAtPoint(clickClip, transform.position);
 				
-			if(campaignScript.LEVEL == 1) jumpScene("levels");
-			else if(campaignScript.LEVEL == 2) jumpScene("levels");
+			if(campaignScript.LEVEL == Campaign.GOOD) jumpScene("levels");
+			else if(campaignScript.LEVEL == Campaign.BAD) jumpScene("levels");
 		}
 		
 		menuStyle.normal.background = (Texture2D)tex_endless;
