@@ -8,16 +8,16 @@ public class LevelEnd : DefaultGUI
 	private Texture tex_person;
 	private Texture tex_menu;						// boton para volver al menu
 	private Texture tex_again;						// boton jugar otra vez
-	private Texture tex_next;						// bot?n para el pr?ximo nivel
+	private Texture tex_next;						// botón para el próximo nivel
 
-	private Texture tex_facebook;								// bot?n para compartir
-	private Rect rect_full;								// rect?ngulo donde se muestra la imagen de fondo
+	private Texture tex_facebook;								// botón para compartir
+	private Rect rect_full;								// rectángulo donde se muestra la imagen de fondo
 	private Rect rect_person;
 	
 	private Globals globals;
 	private Campaign campaign;
 	private int state;									// estado
-	private bool loadedFromServer;						// si las puntuaciones est?n cacgadas de games
+	private bool loadedFromServer;						// si las puntuaciones están cargadas de games
 	
 	private float xbut;
 	private float ybut;
@@ -143,7 +143,7 @@ public class LevelEnd : DefaultGUI
 	
 	
 
-	// Funci?n Update
+	// Función Update
 	public override void CustomGUI()
 	{
 		

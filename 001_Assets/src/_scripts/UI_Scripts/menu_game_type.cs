@@ -9,7 +9,7 @@ public class MenuGameType : DefaultGUI
 	private Texture tex_campaign;
 	private Texture tex_highscores;
 	
-	private Rect rect_full;								// rect?ngulo donde se muestra la imagen de fondo
+	private Rect rect_full;								// rectángulo donde se muestra la imagen de fondo
 	private GUIStyle buttonstyle;
 	
 	private GameObject campaign;
