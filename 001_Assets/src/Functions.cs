@@ -21,9 +21,7 @@ public class Functions : MonoBehaviour
 	
 	public static void showLabel( float x, float y, float w, float h, float fs , string text , Color textColor , Texture back) {
 	
-	GUIStyle textLabel = null ;
-	
-	textLabel = new GUIStyle() ;
+	GUIStyle textLabel = new GUIStyle() ;
 	textLabel.font = Resources.Load("Fonts/foptitles") as Font;
 	textLabel.normal.textColor = textColor ;
 	textLabel.alignment = default_anchor ;
@@ -31,7 +29,7 @@ public class Functions : MonoBehaviour
 	
 	textLabel.normal.background = back as Texture2D ;
 	
-	float scale = ( fs / 150f ) * ( ((float)Screen.width + 0) / 800f ) ;
+	float scale = ( fs / 150f ) * ( Screen.width / 800f ) ;
 	
 	Rect figura = new Rect(  x  / scale , y   / scale , w / scale , h / scale );
 	

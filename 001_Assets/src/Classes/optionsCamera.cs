@@ -32,8 +32,7 @@ public class optionsCamera : MonoBehaviour
 		
 		GUI.DrawTexture(rect_full,background,ScaleMode.StretchToFill,true);
 		
-		string control = "touch";
-		control = "accelerometer";
+		string control = "accelerometer";
 
 		control = PlayerPrefs.GetString("control",control);
 		

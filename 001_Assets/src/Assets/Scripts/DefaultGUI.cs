@@ -121,12 +121,11 @@ public class DefaultGUI : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        DefaultGUI d = this;
         CustomGUI();
         if (show_buy_pro)
-            d.showBuyPro();
+            showBuyPro();
         if (show_loading)
-            d.showLoading();
+            showLoading();
         if (show_logro)
         {
             showLogro();

@@ -114,7 +114,7 @@ public class PreInitCamera : DefaultGUI {
 		tex_vol = (Texture)Resources.Load("Buttons/4_settings_btn");
 		UnityScript.Lang.Array arr_campaign = new UnityScript.Lang.Array(GameObject.FindGameObjectsWithTag("campaign"));
 		while (arr_campaign.Count > 1) {
-			GameObject objDelete = (GameObject)((GameObject)arr_campaign[arr_campaign.Count - 1]);
+			GameObject objDelete = (GameObject)arr_campaign[arr_campaign.Count - 1];
 			Destroy(objDelete);
 			arr_campaign.RemoveAt(arr_campaign.Count - 1);
 		}
@@ -123,12 +123,12 @@ public class PreInitCamera : DefaultGUI {
 		campaign = arr_campaign[0] as GameObject;
 		campaignScript = (Campaign) campaign.GetComponent(typeof(Campaign));
 		DontDestroyOnLoad(campaign);
-		GameObject glb = GameObject.Find("globals") as GameObject;
+		GameObject glb = GameObject.Find("globals");
 		if (glb != null) Destroy(glb);
 
-		musicObject = GameObject.Find("music") as GameObject;
+		musicObject = GameObject.Find("music");
 		if (musicObject == null) {
-			musicObject = GameObject.Find("music(Clone)") as GameObject;
+			musicObject = GameObject.Find("music(Clone)");
 		}
 		if (musicObject == null) {
 			musicObject = Instantiate(musicPrefab, Vector3.zero, Quaternion.identity) as GameObject;
@@ -166,7 +166,6 @@ public class PreInitCamera : DefaultGUI {
 		if (!state_fx) diffb = -3; else diffb = 3;
 
 		player_name = PlayerPrefs.GetString("player_name", String.Empty);
-		control_mode = "touch";
 		control_mode = "accelerometer";
 		control_mode = PlayerPrefs.GetString("control", control_mode);
 

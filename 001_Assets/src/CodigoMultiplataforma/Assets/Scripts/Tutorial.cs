@@ -85,10 +85,10 @@ public class Tutorial : MonoBehaviour
 		this.cocos = GameObject.Find("cocos");
 		this.state = -1;
 		this.tutorialStyle.fontSize = Screen.width / 40;
-		this.labelBodyW = (float)Screen.width * 0.95f;
-		this.labelBodyX = (float)Screen.width * 0.025f;
-		this.labelBodyY = (float)Screen.height * 0.8f;
-		this.labelBodyH = (float)Screen.height * 0.2f;
+		this.labelBodyW = Screen.width * 0.95f;
+		this.labelBodyX = Screen.width * 0.025f;
+		this.labelBodyY = Screen.height * 0.8f;
+		this.labelBodyH = Screen.height * 0.2f;
 		PlayerPrefs.SetInt("AlreadyPlayedTutorial", 1);
 		PlayerPrefs.Save();
 		mobileIntegration.hideAd();
@@ -200,13 +200,11 @@ public class Tutorial : MonoBehaviour
 				Functions.showLabel(this.labelBodyX, this.labelBodyY, this.labelBodyW, this.labelBodyH, this.labelBodyF, s);
 				if (!this.powerups_set)
 				{
-					int shieldY = -200;
 					Vector3 shieldPosition = this.shield.transform.position;
-					shieldPosition.y = (float)shieldY;
+					shieldPosition.y = -200;
 					this.shield.transform.position = shieldPosition;
-					int cocosY = 200;
 					Vector3 cocosPosition = this.cocos.transform.position;
-					cocosPosition.y = (float)cocosY;
+					cocosPosition.y = 200;
 					this.cocos.transform.position = cocosPosition;
 					this.powerups_set = true;
 				}

@@ -83,10 +83,10 @@ public class TutorialKill : MonoBehaviour
 		this.burguer = GameObject.Find("burger");
 		this.state = -1;
 		this.tutorialStyle.fontSize = Screen.width / 40;
-		this.labelBodyW = (float)Screen.width * 0.95f;
-		this.labelBodyX = (float)Screen.width * 0.025f;
-		this.labelBodyY = (float)Screen.height * 0.8f;
-		this.labelBodyH = (float)Screen.height * 0.2f;
+		this.labelBodyW = Screen.width * 0.95f;
+		this.labelBodyX = Screen.width * 0.025f;
+		this.labelBodyY = Screen.height * 0.8f;
+		this.labelBodyH = Screen.height * 0.2f;
 		PlayerPrefs.SetInt("AlreadyPlayedTutorial2", 1);
 		PlayerPrefs.Save();
 		mobileIntegration.hideAd();
@@ -194,13 +194,11 @@ public class TutorialKill : MonoBehaviour
 				Functions.showLabel(this.labelBodyX, this.labelBodyY, this.labelBodyW, this.labelBodyH, this.labelBodyF, s);
 				if (!this.powerups_set)
 				{
-					int iceY = -200;
 					Vector3 icePosition = this.ice.transform.position;
-					icePosition.y = (float)iceY;
+					icePosition.y = -200;
 					this.ice.transform.position = icePosition;
-					int burguerY = 200;
 					Vector3 burguerPosition = this.burguer.transform.position;
-					burguerPosition.y = (float)burguerY;
+					burguerPosition.y = 200;
 					this.burguer.transform.position = burguerPosition;
 					this.powerups_set = true;
 				}

@@ -28,13 +28,13 @@ public class comicCamera : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), this.current, ScaleMode.StretchToFill, true, (float)(Screen.width / Screen.height));
-		float buttonWidth = (float)Screen.width * 0.1f;
+		float buttonWidth = Screen.width * 0.1f;
 		float buttonHeight = buttonWidth;
 		GUIStyle style = new GUIStyle();
 		style.active.background = null;
-		if (GUI.Button(new Rect((float)Screen.width - buttonWidth, (float)Screen.height - buttonHeight, buttonWidth, buttonHeight), this.skip, style))
+		if (GUI.Button(new Rect(Screen.width - buttonWidth, Screen.height - buttonHeight, buttonWidth, buttonHeight), this.skip, style))
 		{
-			Time.timeScale = (float)1;
+			Time.timeScale = 1;
 			Application.LoadLevel("test");
 		}
 	}

@@ -74,7 +74,7 @@ public class initCamera : MonoBehaviour
 			PlayerPrefs.Save();
 			if (this.audio_active == 0)
 			{
-				AudioListener.volume = (float)0;
+				AudioListener.volume = 0;
 			}
 			else
 			{
