@@ -1,5 +1,5 @@
 // The host's part of the game: the scenes Unity would load, each with the objects, components and inspector
-// values that the scripts look up (DESIGN.md "Host"). Prefabs are kept out of the scene.
+// values that the scripts look up. Prefabs are kept out of the scene.
 using System;
 using System.IO;
 using UnityEngine;

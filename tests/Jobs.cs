@@ -1,4 +1,4 @@
-// One short test for each job of the game (JOBS.md 1–19), through the example host's scenes.
+// One short test for each job of the game, through the example host's scenes.
 using System.Linq;
 using UnityEngine;
 using Xunit;
