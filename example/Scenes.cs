@@ -9,9 +9,9 @@ public static class Scenes
 	public static string ResourcesPath()
 	{
 		string dir = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(dir, "001_Assets")))
+		while (!Directory.Exists(Path.Combine(dir, "src", "Assets", "Resources")))
 			dir = Path.GetDirectoryName(dir);
-		return Path.Combine(dir, "001_Assets", "src", "Assets", "Resources");
+		return Path.Combine(dir, "src", "Assets", "Resources");
 	}
 
 	static Texture2D Tex(string name)

@@ -23,14 +23,14 @@ public class Level : MonoBehaviour
     private GameObject globals;
 
     [NonSerialized]
-    public static Array comic = new Array(new Array(), new Array(), new Array(),
-        new Array(), new Array(), new Array(), new Array(), new Array(),
-        new Array(), new Array(), new Array(), new Array(), new Array());
+    public static Array comic = new Array((object) new Array(), (object) new Array(), (object) new Array(),
+        (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(),
+        (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array());
 
     [NonSerialized]
-    public static Array comic_rect = new Array(new Array(), new Array(), new Array(),
-        new Array(), new Array(), new Array(), new Array(), new Array(),
-        new Array(), new Array(), new Array(), new Array(), new Array());
+    public static Array comic_rect = new Array((object) new Array(), (object) new Array(), (object) new Array(),
+        (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(),
+        (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array(), (object) new Array());
 
     public virtual void Start()
     {
