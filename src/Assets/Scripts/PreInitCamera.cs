@@ -84,8 +84,8 @@ public class PreInitCamera : DefaultGUI {
 	private DefaultGUI.GamesImage playerAvatar = null;
 
 	private bool share_hidden = true;
-	private float diffa;
-	private	float diffb;
+	private float musicStep;
+	private	float fxStep;
 	private	bool changing_music;
 	private	bool changing_fx;
 
@@ -155,15 +155,15 @@ public class PreInitCamera : DefaultGUI {
 		max_fx = Screen.width/2 + 216*tmp;
 		changing_music = true;
 		if (!state_music) {
-			diffa = -3;
+			musicStep = -3;
 			musicObject.audio.Stop();
 		} else {
-			diffa = 3;
+			musicStep = 3;
 			if (!musicObject.audio.isPlaying)
 				musicObject.audio.Play();
 		}
 		changing_fx = true;
-		if (!state_fx) diffb = -3; else diffb = 3;
+		if (!state_fx) fxStep = -3; else fxStep = 3;
 
 		player_name = PlayerPrefs.GetString("player_name", String.Empty);
 		control_mode = "accelerometer";
@@ -263,41 +263,41 @@ public class PreInitCamera : DefaultGUI {
 
 	public override void CustomUpdate() {
 		if (changing_music) {
-			if (diffa > 0) {
+			if (musicStep > 0) {
 				if (rect_vol1.x < max_music ) {
-					rect_vol1.x += diffa;
+					rect_vol1.x += musicStep;
 				} else {
 					changing_music = false;
 					state_music = true;
-					diffa = 0;
+					musicStep = 0;
 				}
-			} else if (diffa < 0) {
+			} else if (musicStep < 0) {
 				if (rect_vol1.x > min_music) {
-					rect_vol1.x += diffa;
+					rect_vol1.x += musicStep;
 				} else {
 					changing_music = false;
 					state_music = false;
-					diffa = 0;
+					musicStep = 0;
 				}
 			}
 		}
 
 		if (changing_fx) {
-			if (diffb > 0) {
+			if (fxStep > 0) {
 				if (rect_vol2.x < max_fx ) {
-					rect_vol2.x += diffb;
+					rect_vol2.x += fxStep;
 				} else {
 					changing_fx = false;
 					state_fx = true;
-					diffb = 0;
+					fxStep = 0;
 				}
-			} else if (diffb < 0) {
+			} else if (fxStep < 0) {
 				if (rect_vol2.x > min_fx) {
-					rect_vol2.x += diffb;
+					rect_vol2.x += fxStep;
 				} else {
 					changing_fx = false;
 					state_fx = false;
-					diffb = 0;
+					fxStep = 0;
 				}
 			}
 		}
@@ -545,11 +545,11 @@ public class PreInitCamera : DefaultGUI {
 	private void switchAudio() {
 		changing_music = true;
 		if (state_music) {
-			diffa = -3;
+			musicStep = -3;
 			musicObject.audio.Stop();
 			PlayerPrefs.SetInt("GameAudio", 0);
 		} else {
-			diffa = 3;
+			musicStep = 3;
 			if (!musicObject.audio.isPlaying)
 				musicObject.audio.Play();
 			PlayerPrefs.SetInt("GameAudio", 1);
@@ -559,10 +559,10 @@ public class PreInitCamera : DefaultGUI {
 	private void switchFx() {
 		changing_fx = true;
 		if (state_fx) {
-			diffb = -3;
+			fxStep = -3;
 			PlayerPrefs.SetInt("GameFx", 0);
 		} else {
-			diffb = 3;
+			fxStep = 3;
 			PlayerPrefs.SetInt("GameFx", 1);
 		}
 		

@@ -32,11 +32,11 @@ public class SelectName : DefaultGUI
 
 	public override void CustomStart()
 	{
-		GameObject gg = GameObject.Find("globals");
-		if(gg) globals = (Globals)GameObject.Find("globals").GetComponent("Globals");
+		GameObject globalsObject = GameObject.Find("globals");
+		if(globalsObject) globals = (Globals)GameObject.Find("globals").GetComponent("Globals");
 
-		GameObject name = GameObject.Find("campaign");
-		if(name) campaign =(Campaign)name.GetComponent("Campaign");
+		GameObject campaignObject = GameObject.Find("campaign");
+		if(campaignObject) campaign =(Campaign)campaignObject.GetComponent("Campaign");
 
 		inputStyleWay = new GUIStyle();
 		inputStyleWay.alignment = TextAnchor.MiddleCenter;

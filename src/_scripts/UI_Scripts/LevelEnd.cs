@@ -57,8 +57,8 @@ public class LevelEnd : DefaultGUI
 		if(auxGlobales) globals = (Globals)auxGlobales.GetComponent("Globals");
 		globals.show_loading = false;
 		
-		var comp = GameObject.Find("campaign");
-		if(comp) campaign = (Campaign)comp.GetComponent("Campaign");
+		var campaignObject = GameObject.Find("campaign");
+		if(campaignObject) campaign = (Campaign)campaignObject.GetComponent("Campaign");
 		//Texturas
 		if(campaign.LEVEL == Campaign.GOOD){	
 		background = Resources.Load("Textures/7_level_result_bg_warrior") as Texture;

@@ -60,14 +60,14 @@ public class recordsCamera : DefaultGUI
 
 	public override void CustomStart()
 	{
-		GameObject temp = GameObject.Find("globals");
+		GameObject globalsObject = GameObject.Find("globals");
 		
-		if (temp) 
+		if (globalsObject) 
 		{
 			state = NEW_RECORD;
 			globals = GameObject.Find("globals").GetComponent("Globals") as Globals;
 			
-			temp.audio.Stop();
+			globalsObject.audio.Stop();
 		}
 		
 		GameObject campaign_temp = GameObject.Find("campaign");
@@ -129,7 +129,7 @@ public class recordsCamera : DefaultGUI
 		mobileIntegration.showAd();
 		mobileIntegration.trackPageView(Application.loadedLevelName);
 
-		Destroy(temp);
+		Destroy(globalsObject);
 	}
 
 	public override void CustomUpdate()
