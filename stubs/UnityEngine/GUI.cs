@@ -97,8 +97,8 @@ namespace UnityEngine
 		internal GUIStyle Copy()
 		{
 			var s = (GUIStyle)MemberwiseClone();
-			s.normal = (GUIStyleState)normal.MemberwiseCloneState();
-			s.active = (GUIStyleState)active.MemberwiseCloneState();
+			s.normal = normal.Copy();
+			s.active = active.Copy();
 			return s;
 		}
 	}
@@ -108,7 +108,7 @@ namespace UnityEngine
 		public Texture2D background { get; set; }
 		public Color textColor { get; set; }
 
-		internal object MemberwiseCloneState() { return MemberwiseClone(); }
+		internal GUIStyleState Copy() { return (GUIStyleState)MemberwiseClone(); }
 	}
 
 	public enum TextAnchor { UpperLeft = 0, MiddleLeft = 3, MiddleCenter = 4 }
